@@ -1,0 +1,34 @@
+using UnityEngine;
+using LitJson;
+using NetHelper;
+
+public class FTUserOptionUpdateResponse : Response
+{
+	private string m_strSuccess = string.Empty;
+	private STRUCT_USERDATA m_tUserData = new STRUCT_USERDATA();
+
+	//===============================================================
+	public FTUserOptionUpdateResponse()
+	{
+	}
+
+	public string strSuccess
+	{
+		get { return m_strSuccess; }
+	}
+
+	//===============================================================
+	public STRUCT_USERDATA tUserData
+	{
+		get{ return m_tUserData; }
+	}
+
+	//===============================================================
+	protected override void HandleXml()
+	{
+		base.HandleXml();
+
+		m_strSuccess = m_json["issuccess"].ToString();
+		m_tUserData = DGDEFINE.JsonToStructFTUser(m_json);
+	}
+}
