@@ -165,7 +165,7 @@ public abstract class Command
 		PHRequest phRequest = new PHRequest();
 		phRequest.Completed += OnRequestCompleted;
 
-		HttpWebRequest httpWebRequest = WebRequest.Create("http://game-server.example/index.php/" + MakeRequestXml()) as HttpWebRequest;
+		HttpWebRequest httpWebRequest = WebRequest.Create(Singleton<ConfigManager>.Instance.strServerAddress + MakeRequestXml()) as HttpWebRequest;
 		httpWebRequest.Method = "POST";
 		phRequest.httpWebRequest = httpWebRequest;
 

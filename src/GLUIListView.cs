@@ -1,0 +1,6 @@
+/// <summary>
+/// A scrolling list of items that a data source provides.
+/// </summary>
+public class GLUIListView : GLUILayer
+{
+}

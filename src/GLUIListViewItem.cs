@@ -1,0 +1,6 @@
+/// <summary>
+/// One item of a GLUIListView.
+/// </summary>
+public class GLUIListViewItem : GLUILayer
+{
+}

@@ -1,0 +1,65 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The engine's state is global: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The game started as the start program starts it, against the server stand-in in this process
+/// on a free port (the address setting points at it). Frames run in real time.
+/// </summary>
+public sealed class GameSession : IDisposable
+{
+	public readonly GameServer.Server server;
+
+	public GameSession(string strServerVersion = "1.000", bool bStart = true)
+	{
+		EngineHost.Reset();
+		server = new GameServer.Server(0, strServerVersion);
+		server.Start();
+		if (bStart) Start();
+	}
+
+	public void Start()
+	{
+		new GameObject("MaskLayer");
+		new GameObject("MainApp").AddComponent<MainApp>();
+		Singleton<ConfigManager>.Instance.strServerAddress = server.BaseUrl;
+	}
+
+	public static DGGamePlayer player { get { return MainApp.instance.GamePlayer; } }
+
+	public bool Until(Func<bool> condition, float fSeconds = 10f) { return EngineHost.RunUntil(condition, fSeconds); }
+
+	public bool Shows(string line) { return EngineHost.DescribeScreen().Any(l => l.StartsWith(line)); }
+
+	public bool Logged(string line) { lock (EngineHost.log) return EngineHost.log.Any(l => l.Contains(line)); }
+
+	// A tap, and the frame that lifts it.
+	public void Tap(float x, float y)
+	{
+		EngineHost.Tap(x, y);
+		EngineHost.Frames(2);
+	}
+
+	public void Key(KeyCode key)
+	{
+		EngineHost.QueueKeyUp(key);
+		EngineHost.Frame();
+	}
+
+	public void ReachMainMenu()
+	{
+		Assert.True(Until(() => player.GetPlayerState() == (int)GameState.MAIN), "the main menu did not open");
+		EngineHost.Frame();
+	}
+
+	public void Dispose()
+	{
+		Assert.Empty(EngineHost.exceptions);
+		EngineHost.Reset();
+		server.Stop();
+	}
+}
