@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Net.Http;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -29,6 +31,22 @@ public sealed class GameSession : IDisposable
 		Singleton<ConfigManager>.Instance.strServerAddress = server.BaseUrl;
 	}
 
+	// Starts the game again on the same server, as a new run of the program.
+	public void Restart()
+	{
+		EngineHost.Reset();
+		Start();
+	}
+
+	// A command sent straight to the server, as the game would send it.
+	public JsonNode Call(string strPath)
+	{
+		using (HttpClient client = new HttpClient())
+		{
+			return JsonNode.Parse(client.PostAsync(server.BaseUrl + strPath, null).Result.Content.ReadAsStringAsync().Result);
+		}
+	}
+
 	public static DGGamePlayer player { get { return MainApp.instance.GamePlayer; } }
 
 	public bool Until(Func<bool> condition, float fSeconds = 10f) { return EngineHost.RunUntil(condition, fSeconds); }
@@ -42,6 +60,13 @@ public sealed class GameSession : IDisposable
 	{
 		EngineHost.Tap(x, y);
 		EngineHost.Frames(2);
+	}
+
+	// One phase of a touch with finger 0, and the frame that delivers it.
+	public void Touch(TouchPhase ePhase, float x, float y)
+	{
+		EngineHost.QueueTouch(new Touch { fingerId = 0, phase = ePhase, position = new Vector2(x, y) });
+		EngineHost.Frame();
 	}
 
 	public void Key(KeyCode key)
