@@ -75,6 +75,20 @@ public sealed class GameSession : IDisposable
 		EngineHost.Frame();
 	}
 
+	public static UIGame uiGame { get { return player.xCurrentPopup[(int)GameState.GAME] as UIGame; } }
+	public static DGGame rules { get { return MainApp.instance.Game; } }
+	public static STRUCT_Hero hero { get { return player.tHero; } }
+
+	// From the main menu, starts a game on the wave set and waits until the hero has come in.
+	public void StartGame(int nWaveSet = 1)
+	{
+		int nSeed = 0;
+		while (new System.Random(nSeed).Next(1, 3) != nWaveSet) nSeed++;
+		UnityEngine.Random.InitState(nSeed);
+		Tap(960, 387);
+		Assert.True(Until(() => Shows("sprite SCInplay/button_inplay_attack_L_normal") && rules.GetFPS() > 0), "the hero did not come in");
+	}
+
 	public void ReachMainMenu()
 	{
 		Assert.True(Until(() => player.GetPlayerState() == (int)GameState.MAIN), "the main menu did not open");
