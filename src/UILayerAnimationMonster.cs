@@ -502,7 +502,10 @@ public class UILayerAnimationMonster : GLUILayer
 
             // A boss (grade 2) is removed on the first dying frame, so it does not fly off screen.
             if(m_specMonster.nMonsterGrade == 2) //보스몬스터면
+            {
                 OnMonsterDieFinish(null,null);
+                return;
+            }
 
             if(m_nMovingType == 1)
             {

@@ -97,6 +97,8 @@ public sealed class GameSession : IDisposable
 
 	public void Dispose()
 	{
+		// Requests still on their way finish while the server is up.
+		EngineHost.Frames(10);
 		Assert.Empty(EngineHost.exceptions);
 		EngineHost.Reset();
 		server.Stop();

@@ -86,7 +86,7 @@ namespace GameServer
             try
             {
                 var req = ctx.Request;
-                if ((req.HttpMethod == "POST" || req.HttpMethod == "PUT") && req.ContentLength64 < 0
+                if ((req.HttpMethod == "POST" || req.HttpMethod == "PUT") && req.Headers["Content-Length"] == null
                     && req.Headers["Transfer-Encoding"] == null)
                 {
                     // HttpListener has already answered 411 Length Required; do not run the command.
