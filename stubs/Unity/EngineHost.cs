@@ -279,6 +279,7 @@ namespace UnityEngine
 			Social.Active = null;
 			GooglePlayGames.PlayGamesPlatform.ResetStandIn();
 			AndroidJavaObject.ResetStandIn();
+			GoogleMobileAds.Api.InterstitialAd.ResetStandIn();
 		}
 	}
 }
