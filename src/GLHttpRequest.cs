@@ -5,15 +5,16 @@ using System.Net;
 using System.Threading.Tasks;
 
 /// <summary>
-/// Sends an HttpWebRequest in the background. Completed is raised on the main thread by the
-/// application's frame; result is 0 when an answer came (whatever its HTTP status), and 1 with the
-/// exception when none did.
+/// Sends an HttpWebRequest in the background. Completed is raised on the main thread by the frame
+/// of the application that sent it; result is 0 when an answer came (whatever its HTTP status), and
+/// 1 with the exception when none did.
 /// </summary>
 public class GLHttpRequest
 {
 	static readonly ConcurrentQueue<GLHttpRequest> s_queueCompleted = new ConcurrentQueue<GLHttpRequest>();
 
 	protected HttpWebRequest m_httpWebRequest;
+	protected GLApplication m_application;
 	protected bool m_bRunning;
 	protected int m_nResult;
 	protected Exception m_exception;
@@ -79,6 +80,7 @@ public class GLHttpRequest
 			throw new InvalidOperationException();
 		}
 		m_bRunning = true;
+		m_application = GLApplication.current;
 		Task.Run(() =>
 		{
 			try
@@ -117,7 +119,8 @@ public class GLHttpRequest
 	}
 
 	/// <summary>
-	/// Raises Completed for the requests that finished since the last call.
+	/// Raises Completed for the current application's requests that finished since the last call;
+	/// those of an application that has gone are dropped.
 	/// </summary>
 	internal static void DispatchCompleted()
 	{
@@ -125,7 +128,7 @@ public class GLHttpRequest
 		while (s_queueCompleted.TryDequeue(out request))
 		{
 			request.m_bRunning = false;
-			if (request.Completed != null)
+			if (request.m_application == GLApplication.current && request.Completed != null)
 			{
 				request.Completed(request, EventArgs.Empty);
 			}
