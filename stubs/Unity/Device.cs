@@ -11,7 +11,7 @@ namespace UnityEngine
 	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
 	public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4 }
 	public enum DeviceType { Unknown, Handheld, Console, Desktop }
-	public enum RuntimePlatform { WindowsEditor = 7, Android = 11 }
+	public enum RuntimePlatform { Android = 11 }
 
 	public struct Touch
 	{
@@ -24,7 +24,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get; internal set; }
 		public static float time { get; internal set; }
-		public static int frameCount { get; internal set; }
 	}
 
 	public static class Input

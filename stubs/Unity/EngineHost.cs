@@ -208,7 +208,6 @@ namespace UnityEngine
 				s_destroys.Remove(entry);
 				DestroyNow(entry.Key);
 			}
-			Time.frameCount++;
 		}
 
 		public static void Frames(int nCount)

@@ -118,11 +118,7 @@ namespace UnityEngine
 		public float yMin { get { return m_y; } set { float yMax = this.yMax; m_y = value; m_h = yMax - m_y; } }
 		public float xMax { get { return m_x + m_w; } set { m_w = value - m_x; } }
 		public float yMax { get { return m_y + m_h; } set { m_h = value - m_y; } }
-		public Vector2 center
-		{
-			get { return new Vector2(m_x + m_w / 2f, m_y + m_h / 2f); }
-			set { m_x = value.x - m_w / 2f; m_y = value.y - m_h / 2f; }
-		}
+		public Vector2 center { get { return new Vector2(m_x + m_w / 2f, m_y + m_h / 2f); } }
 
 		public static bool operator ==(Rect a, Rect b) { return a.m_x == b.m_x && a.m_y == b.m_y && a.m_w == b.m_w && a.m_h == b.m_h; }
 		public static bool operator !=(Rect a, Rect b) { return !(a == b); }
@@ -157,8 +153,8 @@ namespace UnityEngine
 
 		public Bounds(Vector3 center, Vector3 size) { m_center = center; m_size = size; }
 
-		public Vector3 center { get { return m_center; } set { m_center = value; } }
-		public Vector3 size { get { return m_size; } set { m_size = value; } }
+		public Vector3 center { get { return m_center; } }
+		public Vector3 size { get { return m_size; } }
 		public Vector3 min { get { return m_center - m_size * 0.5f; } }
 		public Vector3 max { get { return m_center + m_size * 0.5f; } }
 	}

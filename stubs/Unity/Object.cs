@@ -159,9 +159,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount { get { return m_children.Count; } }
-		public Transform GetChild(int index) { return m_children[index]; }
-
 		public Vector3 position
 		{
 			get { return m_parent == null ? localPosition : m_parent.TransformPoint(localPosition); }

@@ -20,15 +20,13 @@ namespace UnityEngine
 			Task.Run(async () =>
 			{
 				try { m_bytes = await s_client.GetByteArrayAsync(url); }
-				catch (Exception e) { error = e.Message; }
+				catch (Exception e) { Debug.Log("WWW " + url + ": " + e.Message); }
 				m_bDone = true;
 			});
 		}
 
 		public string url { get; private set; }
 		public bool isDone { get { return m_bDone; } }
-		public string error { get; private set; }
-		public byte[] bytes { get { return m_bytes; } }
 
 		public Texture2D texture
 		{
