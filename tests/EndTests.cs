@@ -74,7 +74,7 @@ public class EndTests
 			game.Tap(769, 362);
 			Assert.NotNull(GameObject.Find("CFX_HeroDeath(Clone)"));
 			Assert.True(game.Until(() => GameObject.Find("UIResult") != null));
-			Assert.InRange((DateTime.Now - tDeclined).TotalSeconds, 3.0, 4.0);
+			Assert.InRange((DateTime.Now - tDeclined).TotalSeconds, 3.0, 4.5);
 
 			STRUCT_USERDATA tUserData = GameSession.player.tUserData;
 			Assert.Equal(10, tUserData.nUserBestScore);

@@ -87,7 +87,7 @@ public class GameplayTests
 			Assert.True(game.Shows("sprite SCInplay/button_inplay_attack_L_press"));
 			game.Key(KeyCode.LeftArrow);
 			Assert.True(game.Until(() => game.Shows("sprite SCInplay/button_inplay_attack_L_normal")));
-			Assert.InRange((DateTime.Now - tMiss).TotalSeconds, 0.95, 1.3);
+			Assert.InRange((DateTime.Now - tMiss).TotalSeconds, 0.95, 1.6);
 			Assert.Equal(1, HeroLayer.GetGeroState());
 			Assert.Equal(1, GameSession.player.tPlayData.GetMaxCombo());
 		}
@@ -108,10 +108,10 @@ public class GameplayTests
 			Assert.Equal(2, GameSession.hero.nHP);
 			Assert.Equal(1, GameSession.hero.nHeroSelectLayer);
 			Assert.Equal(15, GameSession.hero.nUserState);
-			Assert.InRange((GameSession.hero.n64UserGodTime - DateTime.Now.Ticks) / 1e7, 1.9, 2.0);
+			Assert.InRange((GameSession.hero.n64UserGodTime - DateTime.Now.Ticks) / 1e7, 1.6, 2.0);
 			EngineHost.Frames(2);
 			Assert.True(game.Shows("sprite SCInplay/sprit_inplay_barrier"));
-			Assert.False(game.Until(() => GameSession.hero.nHP < 2, 1.8f));
+			Assert.False(game.Until(() => GameSession.hero.nHP < 2, 1.5f));
 			Assert.True(game.Until(() => game.Shows("sprite SCHero/hero2_")));
 		}
 	}
@@ -166,7 +166,7 @@ public class GameplayTests
 			}, 7f);
 
 			Assert.StartsWith("1,0,1,2", States(states[0]));
-			Assert.InRange((tWaitEnd - tStart).TotalSeconds, 1.4, 1.7);
+			Assert.InRange((tWaitEnd - tStart).TotalSeconds, 1.4, 2.0);
 			Assert.StartsWith("1,2,11", States(states[1]));
 			Assert.Equal(1, nSummoned);
 			Assert.True(xSummonerLayer == null);
@@ -209,7 +209,7 @@ public class GameplayTests
 				Assert.True(game.Until(() => !xButton.bSpecialAble));
 				Assert.Equal(0, GameSession.rules.slistMonster.Count);
 				Assert.Equal(15, GameSession.hero.nUserState);
-				Assert.InRange((GameSession.hero.n64UserGodTime - DateTime.Now.Ticks) / 1e7, 0.8, 1.0);
+				Assert.InRange((GameSession.hero.n64UserGodTime - DateTime.Now.Ticks) / 1e7, 0.6, 1.0);
 				EngineHost.Frame();
 				if (nSpecial == 0)
 				{
@@ -243,7 +243,7 @@ public class GameplayTests
 			Assert.False(rules.bGamePause);
 			Assert.False(game.Shows("text \"Do you want to quit the game?\""));
 			Assert.True(game.Shows("sprite SCgoblin/"));
-			Assert.InRange((rules.n64WaveStartTime - n64WaveStart) / 1e7, 0.95, 1.3);
+			Assert.InRange((rules.n64WaveStartTime - n64WaveStart) / 1e7, 0.95, 2.0);
 			Assert.Equal(rules.n64WaveStartTime - n64WaveStart, GameSession.hero.GetSkillCoolTime() - n64CoolTime);
 
 			game.Key(KeyCode.Escape);

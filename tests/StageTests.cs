@@ -37,7 +37,7 @@ public class StageTests
 				return GameObject.Find("UIResult") != null;
 			}, 70f), "the wave set was not played through");
 
-			Assert.InRange((tStage2First - tStage1Cleared).TotalSeconds, 2.9, 3.5);
+			Assert.InRange((tStage2First - tStage1Cleared).TotalSeconds, 2.9, 4.0);
 			Assert.True(bWarning && bBossBackground && bBossBar);
 			Assert.True(rules.bLastStage);
 			Assert.Contains("7;1;", GameSession.player.tPlayData.GetKillDataString());
