@@ -249,18 +249,16 @@ public class GLUINode : GLMonoBehaviour
 
 	public virtual Vector2 ConvertToWorldSpace(Vector2 localPoint)
 	{
-		Vector2 tSize = boundingSize;
-		Vector2 tInParent = new Vector2(m_tPosition.x - m_tAnchor.x * tSize.x + localPoint.x * m_tScale.x,
-		                                m_tPosition.y - m_tAnchor.y * tSize.y + localPoint.y * m_tScale.y);
+		Rect tBounds = boundingRect;
+		Vector2 tInParent = new Vector2(tBounds.x + localPoint.x * m_tScale.x, tBounds.y + localPoint.y * m_tScale.y);
 		return (m_parent == null) ? tInParent : m_parent.ConvertToWorldSpace(tInParent);
 	}
 
 	public virtual Vector2 ConvertToNodeSpace(Vector2 worldPoint)
 	{
 		Vector2 tInParent = (m_parent == null) ? worldPoint : m_parent.ConvertToNodeSpace(worldPoint);
-		Vector2 tSize = boundingSize;
-		return new Vector2((tInParent.x - (m_tPosition.x - m_tAnchor.x * tSize.x)) / m_tScale.x,
-		                   (tInParent.y - (m_tPosition.y - m_tAnchor.y * tSize.y)) / m_tScale.y);
+		Rect tBounds = boundingRect;
+		return new Vector2((tInParent.x - tBounds.x) / m_tScale.x, (tInParent.y - tBounds.y) / m_tScale.y);
 	}
 
 	public virtual void SetAnchor(float x, float y)
@@ -303,12 +301,10 @@ public class GLUINode : GLMonoBehaviour
 
 	protected virtual void UpdateTransform()
 	{
-		Vector2 tSize = boundingSize;
+		Rect tBounds = boundingRect;
 		Vector2 tOffset = Vector2.Scale(transformOffset, m_tScale);
 		Vector2 tParentOffset = (m_parent != null) ? m_parent.transformOffset : Vector2.zero;
-		transform.localPosition = new Vector3(m_tPosition.x - m_tAnchor.x * tSize.x + tOffset.x - tParentOffset.x,
-		                                      m_tPosition.y - m_tAnchor.y * tSize.y + tOffset.y - tParentOffset.y,
-		                                      m_fPositionZ);
+		transform.localPosition = new Vector3(tBounds.x + tOffset.x - tParentOffset.x, tBounds.y + tOffset.y - tParentOffset.y, m_fPositionZ);
 		transform.localScale = new Vector3(m_tScale.x, m_tScale.y, 1f);
 		UpdateFinalClip();
 	}
