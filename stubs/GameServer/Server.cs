@@ -120,6 +120,8 @@ namespace GameServer
             const string marker = "index.php/";
             int at = rawUrl.IndexOf(marker, StringComparison.Ordinal);
             if (at < 0) return null;
+            // The login command escapes each value and then its whole path ('/' too): decode the
+            // path, split it, then decode each value.
             string path = WebUtility.UrlDecode(rawUrl.Substring(at + marker.Length));
             string[] seg = path.Split('/').Select(s => WebUtility.UrlDecode(s)).ToArray();
             if (seg.Length < 2) return null;
