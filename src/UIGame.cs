@@ -537,8 +537,6 @@ public class UIGame : GLUIPopup
 			m_strAddResult = string.Empty;
 			m_layerSpecialButton.visible = false;
 
-			// The pause start is not recorded here. The revive gap is measured from
-			// n64WavePauseTime.
 			m_n64AdViewTickTime = MainApp.instance.GamePlayer.GetTickTime();			
 			// 모기 스톱 -------------------------------------
 			for(int i = 0; i < MainApp.instance.Game.slistMonster.Count; i++)			
@@ -836,7 +834,7 @@ public class UIGame : GLUIPopup
 			Debug.Log("광고보기 완료 ");
 			// Time spent watching the ad is added to the skill cooldown and the wave timers, so
 			// the pause does not use them up.
-			long n64GapTime = MainApp.instance.GamePlayer.GetTickTime() - MainApp.instance.Game.n64WavePauseTime;
+			long n64GapTime = MainApp.instance.GamePlayer.GetTickTime() - m_n64AdViewTickTime;
 			MainApp.instance.GamePlayer.tHero.AddGapSkillCoolTime( n64GapTime );
 			MainApp.instance.Game.SetAddGapTickTime( n64GapTime );
 			

@@ -52,6 +52,16 @@ public class EndTests
 			Assert.True(game.Shows("sprite SCHero/"));
 
 			Assert.True(game.Until(() => GameSession.hero.nUserState == 0));
+			// Only the time the offer stood is added to the timers: the stage's next entry spawns and
+			// the special comes back after its cool-down. The hero is kept from harm meanwhile.
+			GameSession.hero.nUserState = 15;
+			GameSession.hero.n64UserGodTime = DateTime.Now.Ticks + 600 * 10000000L;
+			Assert.Equal(1, GameSession.rules.GetWaveStage());
+			Assert.True(game.Until(() => GameSession.rules.slistMonster.Count > 0), "no wave entry spawned");
+			UILayerSpecialButton xButton = GameObject.Find("UILayerSpecialButton").GetComponent<UILayerSpecialButton>();
+			Assert.True(game.Until(() => xButton.bSpecialAble, 11f), "the special did not come back");
+			GameSession.hero.n64UserGodTime = DateTime.Now.Ticks;
+			Assert.True(game.Until(() => GameSession.hero.nUserState == 0));
 			GameSession.uiGame.CreateSommonMonster(1, 1, 820f, 10);
 			Assert.True(game.Until(() => GameSession.hero.nHP == 0));
 			Assert.False(game.Until(() => game.Shows("text \"Continue the game?\""), 2f));
