@@ -18,6 +18,7 @@ public class DGGame
 	public long n64WavePauseTime;
 	public long n64WaveStartTime;
 	public long m_n64NextStageWaitTime;
+	public string strAllKillResult = string.Empty;
 
 	private List<STRUCT_MonsterWave> m_listWave = new List<STRUCT_MonsterWave>();
 	private STRUCT_MonsterWave m_xCurrentWave;
@@ -199,17 +200,19 @@ public class DGGame
 
 	/// <summary>
 	/// The special skill's hit on every monster; the ones it kills leave the list. Gives how many
-	/// died.
+	/// died; strAllKillResult then lists their types, one "type;" entry each.
 	/// </summary>
 	public int AllKillMonster()
 	{
 		int nKillCount = 0;
+		strAllKillResult = string.Empty;
 		foreach (STRUCT_Monster xMonster in new List<STRUCT_Monster>(slistMonster.Values))
 		{
 			if (xMonster.BeSpcialHitMonster() <= 0)
 			{
 				slistMonster.Remove(xMonster.nListKey);
 				nKillCount++;
+				strAllKillResult = string.Format("{0}{1};", strAllKillResult, xMonster.specMonster.nMonsterType);
 			}
 		}
 		return nKillCount;

@@ -690,6 +690,9 @@ public class UIGame : GLUIPopup
 		
 		m_xCombo.OnAddCombo(nCatchMonster);
 		m_xScore.OnAddScore(nCatchMonster * m_xCombo.GetCombo() );
+		MainApp.instance.GamePlayer.tPlayData.AddPlayData( m_xScore.GetCurrentScore(),
+		                                                   m_xCombo.GetCombo(),
+		                                                   MainApp.instance.Game.strAllKillResult );
 
 		MainApp.instance.GamePlayer.tHero.nUserState			= 15;
 		// After the field is cleared, a short grace period of invulnerability follows.

@@ -215,6 +215,11 @@ public class GameplayTests
 				{
 					Assert.True(game.Shows("text \"" + nMonsters + "\" 1600 690"));
 					Assert.True(game.Shows("text \"" + (nMonsters * nMonsters) + "\" "));
+					// The play data sent at the end holds the special's score, combo and kills.
+					STRUCT_PLAYDATA tPlayData = GameSession.player.tPlayData;
+					Assert.Equal(nMonsters * nMonsters, tPlayData.GetTotalScore());
+					Assert.Equal(nMonsters, tPlayData.GetMaxCombo());
+					Assert.Equal(nMonsters, tPlayData.GetKillDataString().Split(';', StringSplitOptions.RemoveEmptyEntries).Where((s, i) => i % 2 == 1).Sum(int.Parse));
 					Assert.True(game.Until(() => xButton.bSpecialAble, 11f));
 				}
 			}
