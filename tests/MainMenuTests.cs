@@ -15,7 +15,7 @@ public class MainMenuTests
 			game.Tap(1480, 380);
 			Assert.True(game.Logged("PlayGamesPlatform.ShowLeaderboardUI"));
 			game.Tap(118, 880);
-			Assert.True(game.Logged("OpenURL https://game.nanoo.so/DGFIGHTER"));
+			Assert.True(game.Logged("OpenURL https://game.nanoo.so/"));
 
 			game.Tap(960, 387);
 			Assert.Equal((int)GameState.GAME, GameSession.player.GetPlayerState());
