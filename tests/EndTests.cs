@@ -54,8 +54,7 @@ public class EndTests
 			Assert.True(game.Until(() => GameSession.hero.nUserState == 0));
 			// Only the time the offer stood is added to the timers: the stage's next entry spawns and
 			// the special comes back after its cool-down. The hero is kept from harm meanwhile.
-			GameSession.hero.nUserState = 15;
-			GameSession.hero.n64UserGodTime = DateTime.Now.Ticks + 600 * 10000000L;
+			GameSession.Protect();
 			Assert.Equal(1, GameSession.rules.GetWaveStage());
 			Assert.True(game.Until(() => GameSession.rules.slistMonster.Count > 0), "no wave entry spawned");
 			UILayerSpecialButton xButton = GameObject.Find("UILayerSpecialButton").GetComponent<UILayerSpecialButton>();

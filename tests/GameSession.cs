@@ -79,6 +79,13 @@ public sealed class GameSession : IDisposable
 	public static DGGame rules { get { return MainApp.instance.Game; } }
 	public static STRUCT_Hero hero { get { return player.tHero; } }
 
+	// The hero stays protected, so the monsters can be watched for as long as needed.
+	public static void Protect()
+	{
+		hero.nUserState = 15;
+		hero.n64UserGodTime = DateTime.Now.Ticks + 600 * 10000000L;
+	}
+
 	// From the main menu, starts a game on the wave set and waits until the hero has come in.
 	public void StartGame(int nWaveSet = 1)
 	{

@@ -116,13 +116,6 @@ public class GameplayTests
 		}
 	}
 
-	// The hero stays protected, so the monsters can be watched for as long as needed.
-	static void Protect()
-	{
-		GameSession.hero.nUserState = 15;
-		GameSession.hero.n64UserGodTime = DateTime.Now.Ticks + 600 * 10000000L;
-	}
-
 	static STRUCT_Monster Summon(int nMonsterID, int nSide, float fX)
 	{
 		GameSession.uiGame.CreateSommonMonster(nMonsterID, nSide, fX, 10);
@@ -141,7 +134,7 @@ public class GameplayTests
 		{
 			game.ReachMainMenu();
 			game.StartGame();
-			Protect();
+			GameSession.Protect();
 			STRUCT_Monster xWaiter = Summon(2, 1, 700f);
 			STRUCT_Monster xSummoner = Summon(3, 2, 1100f);
 			STRUCT_Monster xFlyer = Summon(5, 1, 600f);
@@ -187,7 +180,7 @@ public class GameplayTests
 		{
 			game.ReachMainMenu();
 			game.StartGame();
-			Protect();
+			GameSession.Protect();
 			UILayerSpecialButton xButton = GameObject.Find("UILayerSpecialButton").GetComponent<UILayerSpecialButton>();
 			Transform xMask = GameObject.Find("MaskLayer").transform;
 			EngineHost.Frames(30);
@@ -200,7 +193,7 @@ public class GameplayTests
 
 			for (int nSpecial = 0; nSpecial < 2; nSpecial++)
 			{
-				Protect();
+				GameSession.Protect();
 				Summon(1, 1, 800f);
 				Summon(2, 2, 1200f);
 				int nMonsters = GameSession.rules.slistMonster.Count;
