@@ -220,9 +220,9 @@ public class UILayerAnimationHero : GLUILayer
 				m_aniIdle = GLSpriteAnimate.Create (m_sprIdleAnimateTarget, m_animationIdle);
 			}
 
-			// A zero frame count leaves the optional clip null. OnRunAnimation checks for null
-			// before using it.
-			if (m_aniAppear == null && specHero.nHeroImageAppearCount > 0) {
+			// A zero frame count gives a clip with no frames; a one-shot clip then finishes at
+			// once, so its Finished handler still runs.
+			if (m_aniAppear == null) {
 				m_animationAppear.fps = specHero.nHeroImageAppearFps;
 				for (int count = 0; count < specHero.nHeroImageAppearCount; count++) {
 					m_animationAppear.AddFrame (new GLSpriteFrame (Singleton<TK2DSCManager>.Instance.GetData ("SCHero"), string.Format ("{0}_{1}", specHero.strHeroImageAppear, (count+1))));
@@ -231,7 +231,7 @@ public class UILayerAnimationHero : GLUILayer
 				m_aniAppear = GLSpriteAnimate.Create (m_sprAppearAnimateTarget, m_animationAppear);
 			}
 
-			if (m_aniBehit == null && specHero.nHeroImageDamageCount > 0) {
+			if (m_aniBehit == null) {
 				for (int count = 0; count < specHero.nHeroImageDamageCount; count++) {
 					m_animationBehit.AddFrame (new GLSpriteFrame (Singleton<TK2DSCManager>.Instance.GetData ("SCHero"), string.Format ("{0}_{1}", specHero.strHeroImageDamage, (count+1))));
 				}
@@ -240,7 +240,7 @@ public class UILayerAnimationHero : GLUILayer
 				m_aniBehit.Finished += OnBehitFinished;
 			}
 
-			if (m_aniDeath == null && specHero.nHeroImageDeathCount > 0) {
+			if (m_aniDeath == null) {
 				for (int count = 0; count < specHero.nHeroImageDeathCount; count++) {
 					m_animationDeath.AddFrame (new GLSpriteFrame (Singleton<TK2DSCManager>.Instance.GetData ("SCHero"), string.Format ("{0}_{1}", specHero.strHeroImageDeath, (count+1))));
 				}
@@ -249,7 +249,7 @@ public class UILayerAnimationHero : GLUILayer
 				m_aniDeath.Finished += OnDeathFinished;
 			}
 
-			if (m_aniSpecial == null && specHero.nHeroImageSkillCount > 0) {
+			if (m_aniSpecial == null) {
 				for (int count = 0; count < specHero.nHeroImageSkillCount; count++) {
 					m_animationSpecial.AddFrame (new GLSpriteFrame (Singleton<TK2DSCManager>.Instance.GetData ("SCHero"), string.Format ("{0}_{1}", specHero.strHeroImageSkill, (count+1))));
 				}

@@ -69,6 +69,18 @@ public class EndTests
 	}
 
 	[Fact]
+	public void AHeroWithNoDeathFramesStillDiesIntoTheContinue()
+	{
+		using (GameSession game = new GameSession())
+		{
+			game.ReachMainMenu();
+			foreach (Spec_Hero xSpec in Singleton<SpecManager>.Instance.GetListHero().Values) xSpec.nHeroImageDeathCount = 0;
+			game.StartGame();
+			Die(game);
+		}
+	}
+
+	[Fact]
 	public void DecliningTheContinueEndsTheGameAndTheServersAnswerIsRecordedAndReported()
 	{
 		using (GameSession game = new GameSession(bStart: false))
