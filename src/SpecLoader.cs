@@ -9,19 +9,17 @@ using System;
 public class SpecLoader : Singleton<SpecLoader>
 {
 	/// <summary>
-	/// Each call overwrites the previous result, so only the text loader's result reaches the
-	/// caller: 0 on success, 1 if that file fails to load. The other loaders report 1 even when
-	/// they succeed.
+	/// 0 when every table loads, 1 when any of them fails.
 	/// </summary>
 	public int Spec_LoadAll()
 	{
 		int Reuslt = 0;
 		Reuslt = SpecLoad_Monster("Database/dgfight_monster");
-		Reuslt = SpecLoad_MonsterWave("Database/dgfight_monsterwave");
-		Reuslt = SpecLoad_Hero("Database/dgfight_hero");
-		Reuslt = SpecLoad_Effect("Database/dgfight_effect");
-		Reuslt = SpecLoad_Achievement("Database/dgfight_achievement");
-		Reuslt = SpecLoad_Text("Database/dgfight_text");
+		Reuslt |= SpecLoad_MonsterWave("Database/dgfight_monsterwave");
+		Reuslt |= SpecLoad_Hero("Database/dgfight_hero");
+		Reuslt |= SpecLoad_Effect("Database/dgfight_effect");
+		Reuslt |= SpecLoad_Achievement("Database/dgfight_achievement");
+		Reuslt |= SpecLoad_Text("Database/dgfight_text");
 		
 		return Reuslt;
 	}
@@ -66,14 +64,12 @@ public class SpecLoader : Singleton<SpecLoader>
 			
 			while( ( strData = xStringReader.ReadLine() ) != null)
 			{
-				// RemoveEmptyEntries shifts later columns left when a cell is blank. A row with an
-				// empty first-language cell would put the second-language text into index 1 and
-				// fail on index 2.
-				string[] apDatas = strData.Split(new string[]{"\t"}, System.StringSplitOptions.RemoveEmptyEntries);
+				// Blank cells are kept, so an empty translation stays in its own column.
+				string[] apDatas = strData.Split(new string[]{"\t"}, System.StringSplitOptions.None);
 				
-				// Only fully blank lines are skipped. A row with fewer than three non-empty fields
-				// throws IndexOutOfRangeException.
-				if( 0 == apDatas.Length )
+				// Lines without a key are skipped. A row with fewer than three fields throws
+				// IndexOutOfRangeException.
+				if( 0 == apDatas[0].Length )
 				{
 					continue;
 				}				
@@ -286,7 +282,7 @@ public class SpecLoader : Singleton<SpecLoader>
 		
 		
 		
-		return 1;
+		return 0;
 	}
 	
 	private int SpecLoad_MonsterWave(string strFileName)
@@ -374,7 +370,7 @@ public class SpecLoader : Singleton<SpecLoader>
 		
 		
 		
-		return 1;
+		return 0;
 	}
 	
 	
@@ -459,7 +455,7 @@ public class SpecLoader : Singleton<SpecLoader>
 		
 		
 		
-		return 1;
+		return 0;
 	}
 	
 	
@@ -645,7 +641,7 @@ public class SpecLoader : Singleton<SpecLoader>
 		
 		
 		
-		return 1;
+		return 0;
 	}
 	
 	private int SpecLoad_Achievement(string strFileName)
@@ -718,7 +714,7 @@ public class SpecLoader : Singleton<SpecLoader>
 		
 		
 		
-		return 1;
+		return 0;
 	}
 	#endregion
 

@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using GooglePlayGames;
 using UnityEngine;
 using Xunit;
@@ -53,6 +55,13 @@ public class SpecTests : System.IDisposable
 		Assert.NotEqual("START", m_spec.GetText_Value("ui_main_start"));
 		Assert.NotEmpty(m_spec.GetText_Value("ui_main_start"));
 		Assert.Equal(string.Empty, m_spec.GetText_Value("no_such_text"));
+
+		// A row whose first translation is empty keeps the second in its own column.
+		string strPath = Path.Combine(Resources.root, "Database", "test_text.txt");
+		File.WriteAllText(strPath, "key\ten\tkr\nui_half\t\tsecond only\n");
+		try { typeof(SpecLoader).GetMethod("SpecLoad_Text", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Singleton<SpecLoader>.Instance, new object[] { "Database/test_text" }); }
+		finally { File.Delete(strPath); }
+		Assert.Equal("second only", m_spec.GetText_Value("ui_half"));
 	}
 
 	[Fact]
