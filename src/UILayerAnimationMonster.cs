@@ -42,7 +42,7 @@ public class UILayerAnimationMonster : GLUILayer
     private int m_nMonsterActFlag;
     /// <summary>
     /// 1 means the monster started on the left and walks right toward the hero; any other value is
-    /// treated as the right side. OnbeAttacked alone tests for 0.
+    /// treated as the right side.
     /// </summary>
     private int m_nMovingType;
     private bool m_bAttackChecker;
@@ -340,14 +340,14 @@ public class UILayerAnimationMonster : GLUILayer
                 {
                     // The step is clamped only by the check above, so the last step can pass
                     // fStandardPositionX by up to one frame's distance.
-                    SetPosition(this.position.x + m_fFPSValue_2 * (m_specMonster.nMonsterMoveSpeed / m_nFPSValue), this.position.y);
+                    SetPosition(this.position.x + m_fFPSValue_2 * (m_specMonster.nMonsterMoveSpeed / (float)m_nFPSValue), this.position.y);
                 }
             }
             else
             {
                 if(this.position.x > MainApp.instance.Game.fStandardPositionX)
                 {
-                    SetPosition(this.position.x - m_fFPSValue_2 * (m_specMonster.nMonsterMoveSpeed / m_nFPSValue), this.position.y);
+                    SetPosition(this.position.x - m_fFPSValue_2 * (m_specMonster.nMonsterMoveSpeed / (float)m_nFPSValue), this.position.y);
                 }
             }
         }
@@ -540,7 +540,7 @@ public class UILayerAnimationMonster : GLUILayer
             // passes a screen edge.
             if(m_nMovingType == 1)
             {
-                SetPosition(this.position.x - m_fFPSValue_2 * (m_specMonster.nMonsterMoveSpeed / m_nFPSValue), this.position.y);
+                SetPosition(this.position.x - m_fFPSValue_2 * (m_specMonster.nMonsterMoveSpeed / (float)m_nFPSValue), this.position.y);
                 if(this.position.x < 0)
                 {
                     MainApp.instance.Game.DeleteMonster(m_nListKey);
@@ -549,7 +549,7 @@ public class UILayerAnimationMonster : GLUILayer
             }
             else
             {
-                SetPosition(this.position.x + m_fFPSValue_2 * (m_specMonster.nMonsterMoveSpeed / m_nFPSValue), this.position.y);
+                SetPosition(this.position.x + m_fFPSValue_2 * (m_specMonster.nMonsterMoveSpeed / (float)m_nFPSValue), this.position.y);
                 if(this.position.x > 1920)
                 {
                     MainApp.instance.Game.DeleteMonster(m_nListKey);
@@ -578,7 +578,7 @@ public class UILayerAnimationMonster : GLUILayer
         {
             if(m_nOldMovingType == 1) // 처음위치가 왼쪽일경우
             {
-                SetPosition(this.position.x + m_fFPSValue_2 *(m_specMonster.nMonsterMoveSpeed / m_nFPSValue), this.position.y);
+                SetPosition(this.position.x + m_fFPSValue_2 *(m_specMonster.nMonsterMoveSpeed / (float)m_nFPSValue), this.position.y);
 
                 // Once the monster passes the hero, m_nMovingType is flipped only one time (the
                 // equality with the spawn side guards it), so facing-dependent code such as effect
@@ -598,7 +598,7 @@ public class UILayerAnimationMonster : GLUILayer
             }
             else // 처음위치가 우측일 경우
             {
-                SetPosition(this.position.x - m_fFPSValue_2 * (m_specMonster.nMonsterMoveSpeed / m_nFPSValue), this.position.y);
+                SetPosition(this.position.x - m_fFPSValue_2 * (m_specMonster.nMonsterMoveSpeed / (float)m_nFPSValue), this.position.y);
 
                 if(this.position.x < MainApp.instance.Game.fStandardPositionX && m_nOldMovingType == m_nMovingType)
                 {
@@ -621,14 +621,14 @@ public class UILayerAnimationMonster : GLUILayer
                 if(this.position.x < MainApp.instance.Game.fStandardPositionX)
                 {
                     
-                    SetPosition(this.position.x + m_fFPSValue_2 *(m_specMonster.nMonsterMoveSpeed / m_nFPSValue), this.position.y);
+                    SetPosition(this.position.x + m_fFPSValue_2 *(m_specMonster.nMonsterMoveSpeed / (float)m_nFPSValue), this.position.y);
                 }
             }
             else // 처음위치가 우측일 경우
             {
                 if(this.position.x > MainApp.instance.Game.fStandardPositionX)
                 {
-                    SetPosition(this.position.x - m_fFPSValue_2 * (m_specMonster.nMonsterMoveSpeed / m_nFPSValue), this.position.y);                
+                    SetPosition(this.position.x - m_fFPSValue_2 * (m_specMonster.nMonsterMoveSpeed / (float)m_nFPSValue), this.position.y);                
                 }
             }
         }
@@ -1087,7 +1087,7 @@ public class UILayerAnimationMonster : GLUILayer
             }
             else
             {
-                if(m_nMovingType == 0)
+                if(m_nMovingType == 1)
                 {
                     SetPosition(this.position.x - m_nFPSValue - (m_specMonster.nMonsterKnockback * 10), this.position.y);
                 }

@@ -194,6 +194,8 @@ public class GameplayTests
 			for (int nSpecial = 0; nSpecial < 2; nSpecial++)
 			{
 				GameSession.Protect();
+				// The waves' monsters are cleared: a flyer that strikes and leaves would change the count.
+				GameSession.rules.ClearMonster();
 				Summon(1, 1, 800f);
 				Summon(2, 2, 1200f);
 				int nMonsters = GameSession.rules.slistMonster.Count;

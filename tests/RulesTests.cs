@@ -116,4 +116,20 @@ public class RulesTests
 			Assert.Contains(xBoss, rules.slistMonster.Values);
 		}
 	}
+
+	[Fact]
+	public void AMonsterSlowerThanTheFrameRateStillWalks()
+	{
+		using (GameSession game = new GameSession())
+		{
+			game.ReachMainMenu();
+			game.StartGame();
+			GameSession.Protect();
+			Singleton<SpecManager>.Instance.GetSpec_Monster(1).nMonsterMoveSpeed = 30;
+			STRUCT_Monster xGoblin = Summon(1, 1, 300f);
+			EngineHost.Frames(60);
+			// Half a unit a frame at 60 frames a second.
+			Assert.InRange(xGoblin.layerMonster.position.x, 310f, 345f);
+		}
+	}
 }
