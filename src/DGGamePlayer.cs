@@ -378,6 +378,7 @@ public class DGGamePlayer : GLMonoBehaviour
             m_xCurrentPopup[(int)GameState.LOGIN] = xLogin;
         }
 
+        m_xCurrentPopup[(int)GameState.LOGIN].visible = true;
 		return 0;
 	}
 

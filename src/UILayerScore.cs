@@ -75,12 +75,14 @@ public class UILayerScore : GLUILayer
 	}
 
 	/// <summary>
-	/// Parses the label text: it throws after ReSetScore, when the text is empty, and it depends on
-	/// how int.Parse treats the leading plus.
+	/// Parses the label text, leading plus included; an empty label, before any score or after
+	/// ReSetScore, gives 0.
 	/// </summary>
 	public int GetCurrentScore()
 	{
-		return int.Parse(m_labelScore.text);
+		int nScore;
+		int.TryParse(m_labelScore.text, out nScore);
+		return nScore;
 	}
 	
 	//-----------------------------------------------------------------
