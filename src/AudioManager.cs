@@ -210,8 +210,8 @@ public class AudioManager : GLMonoBehaviour
 		base.OnAwake();
 
 		// 글로벌 사운드 볼륨을 초기화한다.
-		m_fGlobalBgmVolume = kBgmBaseVolume;
-		m_fGlobalSfxVolume = kSfxBaseVolume;
+		m_fGlobalBgmVolume = PlayerPrefs.GetFloat("globalBgmVolume", kBgmBaseVolume);
+		m_fGlobalSfxVolume = PlayerPrefs.GetFloat("globalSfxVolume", kSfxBaseVolume);
 
 		// bgm 재생을 담당하는 AudioSource 를 생성한다.
 		m_bgmSource = this.AddComponent< AudioSource >();

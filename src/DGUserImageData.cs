@@ -83,6 +83,12 @@ public class DGUserImageData
 
             if (m_wwwAvatarUrl.isDone == true)
             {
+                // A failed download is dropped, so the next call asks again.
+                if (false == String.IsNullOrEmpty(m_wwwAvatarUrl.error))
+                {
+                    m_wwwAvatarUrl = null;
+                    return;
+                }
                 m_textureUserImage = m_wwwAvatarUrl.texture;
                 if (null == m_xUserSpriteCollection)
                 {

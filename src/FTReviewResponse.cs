@@ -29,7 +29,9 @@ public class FTReviewResponse : Response
 		base.HandleXml();
 
 		m_strSuccess = m_json["issuccess"].ToString();
-		m_tUserData = DGDEFINE.JsonToStructFTUser(m_json);
-		MainApp.instance.GamePlayer.tUserData = m_tUserData;
+		if(m_strSuccess=="true") {
+			m_tUserData = DGDEFINE.JsonToStructFTUser(m_json);
+			MainApp.instance.GamePlayer.tUserData = m_tUserData;
+		}
 	}
 }

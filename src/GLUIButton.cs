@@ -596,8 +596,8 @@ public class GLUIButton : GLUILayer {
         }
         m_regularColors[nState] = ntColor;
         // Only the look in use is refreshed; a state matters if it is the current one or the
-        // normal one it falls back to.
-        if (!m_bSelected) {
+        // normal one it falls back to, which the selected look also falls back to.
+        if (!m_bSelected || nState == kState_Normal) {
             if (nState == m_nState || nState == kState_Normal) {
                 UpdateLabelColor();
             }
@@ -613,7 +613,7 @@ public class GLUIButton : GLUILayer {
             return;
         }
         m_regularSpriteFrames[nState] = spriteFrame;
-        if (!m_bSelected) {
+        if (!m_bSelected || nState == kState_Normal) {
             if (nState == m_nState || nState == kState_Normal) {
                 UpdateSprite();
             }
@@ -638,8 +638,6 @@ public class GLUIButton : GLUILayer {
             return;
         }
         m_selectedColors[nState] = ntColor;
-        // The selected look also falls back to regular normal, yet a change there refreshes only
-        // through SetRegularColor while unselected.
         if (m_bSelected) {
             if (nState == m_nState || nState == kState_Normal) {
                 UpdateLabelColor();

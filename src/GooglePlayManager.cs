@@ -36,6 +36,10 @@ public class GooglePlayManager : Singleton<GooglePlayManager>
         {
             Social.localUser.Authenticate(GPGSLoginCallBack);
         }
+        else
+        {
+            GPGSLoginCallBack(true);
+        }
     }
     public void GPGSLoginCallBack(bool result)
     {

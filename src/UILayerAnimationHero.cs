@@ -207,8 +207,7 @@ public class UILayerAnimationHero : GLUILayer
 
 		if (specHero != null) {
 			// Each clip is built only once. A repeated CreateHero call skips clips that already
-			// exist, so their frames are not added twice. The attack and miss loops below have no
-			// such guard and append frames on every call.
+			// exist, so their frames are not added twice.
 			if (m_aniIdle == null) {
 				m_animationIdle.fps = specHero.nHeroImageIdleFps;
 				for (int count = 0; count < specHero.nHeroImageIdleCount; count++) {
@@ -271,6 +270,9 @@ public class UILayerAnimationHero : GLUILayer
 			// The attack and miss specs must provide an fps value, a frame count and a base name
 			// for each of the three combo steps.
 			for (int count = 0; count < m_aniAttack.Length; count++) {
+				if (m_aniAttack [count] != null) {
+					continue;
+				}
 				m_animationAttack[count].fps = specHero.nHeroImageAttackFps [count];
 				for (int countIn = 0; countIn < specHero.nHeroImageAttackCount [count]; countIn++) {
 					m_animationAttack [count].AddFrame (new GLSpriteFrame (Singleton<TK2DSCManager>.Instance.GetData ("SCHero"), string.Format ("{0}_{1}", specHero.strHeroImageAttack [count], (countIn + 1))));
@@ -280,6 +282,9 @@ public class UILayerAnimationHero : GLUILayer
 			}
 
 			for(int count = 0; count < m_aniMiss.Length; count++) {
+				if (m_aniMiss [count] != null) {
+					continue;
+				}
 				m_animationMiss [count].fps = specHero.nHeroImageMissFps [count];
 				for (int countIn = 0; countIn < specHero.nHeroImageMissCount [count]; countIn++) {
 					m_animationMiss [count].AddFrame (new GLSpriteFrame (Singleton<TK2DSCManager>.Instance.GetData ("SCHero"), string.Format ("{0}_{1}", specHero.strHeroImageMiss [count], (countIn + 1))));
@@ -300,7 +305,8 @@ public class UILayerAnimationHero : GLUILayer
 		for (int count = 0; count < m_sprAttackAnimateTarget.Length; count++) {
 			m_sprMissAnimateTarget [count].transform.Rotate (new Vector3 (0, 180,0));
 		}
-		// The appear and death sprites are not flipped here.
+		// The appear sprite is not flipped here: the hero always comes in from the right.
+		m_sprDeathAnimateTarget.transform.Rotate (new Vector3 (0, 180,0));
 		m_sprIdleAnimateTarget.transform.Rotate (new Vector3 (0, 180,0));
 		m_sprSpecialAnimateTarget.transform.Rotate (new Vector3 (0, 180,0));
 		m_sprSpecialEndAnimateTarget.transform.Rotate (new Vector3 (0, 180,0));

@@ -210,7 +210,6 @@ public class UILayerCommonConfirm : GLUILayer
 	}
 
 	/// <summary>
-	/// Only indices 1 and 2 are handled here; a handler added to the centre button stays attached.
 	/// Null removes the hide handler.
 	/// </summary>
 	public void RemoveButtonEvent(int nButtonIndex, EventHandler xEvent)
@@ -227,6 +226,10 @@ public class UILayerCommonConfirm : GLUILayer
 		else if( nButtonIndex == 2 )
 		{
 			m_btnRightButton.Clicked -= xEvent;
+		}
+		else if(nButtonIndex == 3)
+		{
+		    m_btnCenterButton.Clicked -= xEvent;
 		}
 	}
 

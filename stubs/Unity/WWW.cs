@@ -20,13 +20,14 @@ namespace UnityEngine
 			Task.Run(async () =>
 			{
 				try { m_bytes = await s_client.GetByteArrayAsync(url); }
-				catch (Exception e) { Debug.Log("WWW " + url + ": " + e.Message); }
+				catch (Exception e) { error = e.Message; Debug.Log("WWW " + url + ": " + e.Message); }
 				m_bDone = true;
 			});
 		}
 
 		public string url { get; private set; }
 		public bool isDone { get { return m_bDone; } }
+		public string error { get; private set; }
 
 		public Texture2D texture
 		{
