@@ -410,8 +410,8 @@ public class UILayerAnimationHero : GLUILayer
 	public void OnRunAnimation(int nHeroState = 0)
 	{
 		// Every clip is stopped and its sprite hidden before the new state is started, so only one
-		// pose is ever visible. Clips that were never created are null and are skipped. The idle
-		// and attack clips are not null-checked, so CreateHero must have run first.
+		// pose is ever visible. CreateHero builds every clip, one with no frames included, and
+		// must have run first: the idle and attack clips are not null-checked.
 		m_sprIdleAnimateTarget.visible = false;
 		if (m_aniIdle.running) {
 			m_aniIdle.Stop ();
