@@ -59,15 +59,15 @@ public class GLSpriteAnimation {
     /// </summary>
     public virtual GLSpriteAnimation reverse {
         get {
-            GLSpriteAnimation aanirev = new GLSpriteAnimation();
-            aanirev.fps = m_fFps;
-            aanirev.loopCount = m_nLoopCount;
+            GLSpriteAnimation tReverse = new GLSpriteAnimation();
+            tReverse.fps = m_fFps;
+            tReverse.loopCount = m_nLoopCount;
             for (int i = m_frames.Count - 1; i >= 0; --i) {
                 // Frames are cloned because AddFrame rejects a frame that already belongs to an
                 // animation.
-                aanirev.AddFrame(m_frames[i].Clone());
+                tReverse.AddFrame(m_frames[i].Clone());
             }
-            return aanirev;
+            return tReverse;
         }
     }
 
@@ -128,13 +128,13 @@ public class GLSpriteAnimation {
     /// user data are shared.
     /// </summary>
     public virtual GLSpriteAnimation Clone() {
-        GLSpriteAnimation aani2 = new GLSpriteAnimation();
-        aani2.fps = m_fFps;
-        aani2.loopCount = m_nLoopCount;
+        GLSpriteAnimation tClone = new GLSpriteAnimation();
+        tClone.fps = m_fFps;
+        tClone.loopCount = m_nLoopCount;
         foreach (GLSpriteAnimationFrame frame in m_frames) {
-            aani2.AddFrame(frame.Clone());
+            tClone.AddFrame(frame.Clone());
         }
-        return aani2;
+        return tClone;
     }
 
     /// <summary>
@@ -155,11 +155,11 @@ public class GLSpriteAnimation {
     public static GLSpriteAnimation Create(IEnumerable<GLSpriteAnimationFrame> frames, float fFps, int nLoopCount) {
         // Frames are added before fps and loopCount are checked, so invalid values throw only
         // after the frames are attached to a discarded animation.
-        GLSpriteAnimation aani = new GLSpriteAnimation();
-        aani.AddFrames(frames);
-        aani.fps = fFps;
-        aani.loopCount = nLoopCount;
-        return aani;
+        GLSpriteAnimation tAnimation = new GLSpriteAnimation();
+        tAnimation.AddFrames(frames);
+        tAnimation.fps = fFps;
+        tAnimation.loopCount = nLoopCount;
+        return tAnimation;
     }
 
     public static GLSpriteAnimation Create(IEnumerable<GLSpriteFrame> spriteFrames, float fFps) {
@@ -167,11 +167,11 @@ public class GLSpriteAnimation {
     }
 
     public static GLSpriteAnimation Create(IEnumerable<GLSpriteFrame> spriteFrames, float fFps, int nLoopCount) {
-        GLSpriteAnimation aani = new GLSpriteAnimation();
-        aani.AddFrames(spriteFrames);
-        aani.fps = fFps;
-        aani.loopCount = nLoopCount;
-        return aani;
+        GLSpriteAnimation tAnimation = new GLSpriteAnimation();
+        tAnimation.AddFrames(spriteFrames);
+        tAnimation.fps = fFps;
+        tAnimation.loopCount = nLoopCount;
+        return tAnimation;
     }
 
     #endregion

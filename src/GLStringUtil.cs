@@ -211,13 +211,13 @@ public static class GLStringUtil
 
         // Empty segments are not removed, so an empty string or a doubled separator throws a
         // FormatException.
-        string[] tssInt = sText.Split(new char[] { cSeparator }); 
+        string[] tssValue = sText.Split(new char[] { cSeparator }); 
         List<float> lfValue = new List<float>();
-        for (int i = 0; i < tssInt.Length; ++i)
+        for (int i = 0; i < tssValue.Length; ++i)
         {
             // With a null provider the current culture decides the decimal separator, so "1.5" may
             // not parse in cultures that use a comma.
-            lfValue.Add(float.Parse(tssInt[i], eStyle, provider));
+            lfValue.Add(float.Parse(tssValue[i], eStyle, provider));
         }
         return lfValue;
     }
@@ -274,20 +274,20 @@ public static class GLStringUtil
             throw new ArgumentNullException();
         }
         
-        string[] tssInt = sText.Split(new char[] { cSeparator }); 
+        string[] tssValue = sText.Split(new char[] { cSeparator }); 
         // Exactly four fields are required; for example "10,20,30,40" gives x=10, y=20, width=30,
         // height=40.
-        if (tssInt.Length != 4)
+        if (tssValue.Length != 4)
         {
             throw new GLInvalidDataException();
         }
         
         // Width and height are taken as given, so negative values are not rejected.
         Rect tValue = new Rect(0, 0, 0, 0);
-        tValue.x = float.Parse(tssInt[0], eStyle, provider);
-        tValue.y = float.Parse(tssInt[1], eStyle, provider);
-        tValue.width = float.Parse(tssInt[2], eStyle, provider);
-        tValue.height = float.Parse(tssInt[3], eStyle, provider);
+        tValue.x = float.Parse(tssValue[0], eStyle, provider);
+        tValue.y = float.Parse(tssValue[1], eStyle, provider);
+        tValue.width = float.Parse(tssValue[2], eStyle, provider);
+        tValue.height = float.Parse(tssValue[3], eStyle, provider);
         return tValue;
     }
 
@@ -341,16 +341,16 @@ public static class GLStringUtil
             throw new ArgumentNullException();
         }
         
-        string[] tssInt = sText.Split(new char[] { cSeparator }); 
+        string[] tssValue = sText.Split(new char[] { cSeparator }); 
         // Exactly two fields are required; any other count throws GLInvalidDataException.
-        if (tssInt.Length != 2)
+        if (tssValue.Length != 2)
         {
             throw new GLInvalidDataException();
         }
         
         Vector2 tValue = Vector2.zero;
-        tValue.x = float.Parse(tssInt[0], eStyle, provider);
-        tValue.y = float.Parse(tssInt[1], eStyle, provider);
+        tValue.x = float.Parse(tssValue[0], eStyle, provider);
+        tValue.y = float.Parse(tssValue[1], eStyle, provider);
         return tValue;
     }
     
@@ -404,17 +404,17 @@ public static class GLStringUtil
             throw new ArgumentNullException();
         }
         
-        string[] tssInt = sText.Split(new char[] { cSeparator }); 
+        string[] tssValue = sText.Split(new char[] { cSeparator }); 
         // Exactly three fields are required; any other count throws GLInvalidDataException.
-        if (tssInt.Length != 3)
+        if (tssValue.Length != 3)
         {
             throw new GLInvalidDataException();
         }
         
         Vector3 tValue = Vector3.zero;
-        tValue.x = float.Parse(tssInt[0], eStyle, provider);
-        tValue.y = float.Parse(tssInt[1], eStyle, provider);
-        tValue.z = float.Parse(tssInt[2], eStyle, provider);
+        tValue.x = float.Parse(tssValue[0], eStyle, provider);
+        tValue.y = float.Parse(tssValue[1], eStyle, provider);
+        tValue.z = float.Parse(tssValue[2], eStyle, provider);
         return tValue;
     }
     
@@ -468,18 +468,18 @@ public static class GLStringUtil
             throw new ArgumentNullException();
         }
         
-        string[] tssInt = sText.Split(new char[] { cSeparator }); 
+        string[] tssValue = sText.Split(new char[] { cSeparator }); 
         // Exactly four fields are required, in x, y, z, w order.
-        if (tssInt.Length != 4)
+        if (tssValue.Length != 4)
         {
             throw new GLInvalidDataException();
         }
         
         Vector4 tValue = Vector4.zero;
-        tValue.x = float.Parse(tssInt[0], eStyle, provider);
-        tValue.y = float.Parse(tssInt[1], eStyle, provider);
-        tValue.z = float.Parse(tssInt[2], eStyle, provider);
-        tValue.w = float.Parse(tssInt[3], eStyle, provider);
+        tValue.x = float.Parse(tssValue[0], eStyle, provider);
+        tValue.y = float.Parse(tssValue[1], eStyle, provider);
+        tValue.z = float.Parse(tssValue[2], eStyle, provider);
+        tValue.w = float.Parse(tssValue[3], eStyle, provider);
         return tValue;
     }
 }

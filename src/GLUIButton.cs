@@ -587,11 +587,9 @@ public class GLUIButton : GLUILayer {
         if (!IsValidState(nState)) {
             throw new ArgumentException();
         }
-        Color newValue = ntColor.GetValueOrDefault();
-        Color? oldValue = m_regularColors[nState];
         // Treats null and a set value as different even when their colors match, e.g. null versus
         // a set black.
-        if (newValue == oldValue.GetValueOrDefault() && ntColor.HasValue == oldValue.HasValue) {
+        if (ntColor == m_regularColors[nState]) {
             return;
         }
         m_regularColors[nState] = ntColor;
@@ -632,9 +630,7 @@ public class GLUIButton : GLUILayer {
         if (!IsValidState(nState)) {
             throw new ArgumentException();
         }
-        Color newValue = ntColor.GetValueOrDefault();
-        Color? oldValue = m_selectedColors[nState];
-        if (newValue == oldValue.GetValueOrDefault() && ntColor.HasValue == oldValue.HasValue) {
+        if (ntColor == m_selectedColors[nState]) {
             return;
         }
         m_selectedColors[nState] = ntColor;

@@ -535,7 +535,7 @@ public class GLUISlicedSprite : GLUINode
             {
                 // The hard-clip shader must be included in the build; if Shader.Find cannot locate
                 // it, clipping cannot work and this throws.
-                Shader shader = Shader.Find("GL/Unlit Transparent Color - HardClip");
+                Shader shader = Shader.Find(GLShaderUtil.kShader_GL_UnlitTransparentColorHardClip);
                 if (shader == null)
                 {
                     throw new InvalidOperationException();

@@ -373,7 +373,7 @@ public class GLUISprite : GLUINode
             {
                 // Requires the hard-clip shader to be included in the build; otherwise this throws
                 // when clipping is first needed.
-                Shader shader = Shader.Find("GL/Unlit Transparent Color - HardClip");
+                Shader shader = Shader.Find(GLShaderUtil.kShader_GL_UnlitTransparentColorHardClip);
                 if (shader == null)
                 {
                     throw new InvalidOperationException();
