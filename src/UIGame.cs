@@ -82,7 +82,7 @@ public class UIGame : GLUIPopup
 	private int m_nFPSValue								= 0;
 
 	private bool m_bCheck								= true;
-	private string m_strAddResult						= string.Empty;
+	private string m_strAdResult						= string.Empty;
 
 	
 	protected override void OnAwake()
@@ -172,9 +172,9 @@ public class UIGame : GLUIPopup
 		// 공격버튼
 		//-------------------------------------------------------------
 		m_btnLeft = GLUIButton.Create();
-		m_btnLeft.SetRegularSpriteFrame( 0, Singleton<TK2DSCManager> .Instance.GetData("SCInplay" ), "button_inplay_attack_L_normal");
-		m_btnLeft.SetRegularSpriteFrame( 1, Singleton<TK2DSCManager> .Instance.GetData("SCInplay" ), "button_inplay_attack_L_press");
-		m_btnLeft.SetRegularSpriteFrame( 2, Singleton<TK2DSCManager> .Instance.GetData("SCInplay" ), "button_inplay_attack_L_press");
+		m_btnLeft.SetRegularSpriteFrame( GLUIButton.kState_Normal, Singleton<TK2DSCManager> .Instance.GetData("SCInplay" ), "button_inplay_attack_L_normal");
+		m_btnLeft.SetRegularSpriteFrame( GLUIButton.kState_Pressed, Singleton<TK2DSCManager> .Instance.GetData("SCInplay" ), "button_inplay_attack_L_press");
+		m_btnLeft.SetRegularSpriteFrame( GLUIButton.kState_Disabled, Singleton<TK2DSCManager> .Instance.GetData("SCInplay" ), "button_inplay_attack_L_press");
 		m_btnLeft.SetPosition( 60, 50 );
 		// Attack buttons are scaled to a 400x700 touch area whatever their sprite size is.
 		m_btnLeft.SetScale( 400 / m_btnLeft.contentSize.x, 700 / m_btnLeft.contentSize.y );
@@ -187,11 +187,11 @@ public class UIGame : GLUIPopup
 		//-------------------------------------------------------------
 
 		m_btnRight = GLUIButton.Create();
-		m_btnRight.SetRegularSpriteFrame( 0, Singleton<TK2DSCManager> .Instance.GetData("SCInplay" ), "button_inplay_attack_R_normal");
-		m_btnRight.SetRegularSpriteFrame( 1, Singleton<TK2DSCManager> .Instance.GetData("SCInplay" ), "button_inplay_attack_R_press");
-		m_btnRight.SetRegularSpriteFrame( 2, Singleton<TK2DSCManager> .Instance.GetData("SCInplay" ), "button_inplay_attack_R_press");
+		m_btnRight.SetRegularSpriteFrame( GLUIButton.kState_Normal, Singleton<TK2DSCManager> .Instance.GetData("SCInplay" ), "button_inplay_attack_R_normal");
+		m_btnRight.SetRegularSpriteFrame( GLUIButton.kState_Pressed, Singleton<TK2DSCManager> .Instance.GetData("SCInplay" ), "button_inplay_attack_R_press");
+		m_btnRight.SetRegularSpriteFrame( GLUIButton.kState_Disabled, Singleton<TK2DSCManager> .Instance.GetData("SCInplay" ), "button_inplay_attack_R_press");
 		m_btnRight.SetAnchor( 1.0f, 0f );
-		m_btnRight.SetPosition( 1920 - 60, 50 );
+		m_btnRight.SetPosition( kContentWidth - 60, 50 );
 		m_btnRight.SetScale( 400 / m_btnLeft.contentSize.x, 700 / m_btnLeft.contentSize.y );
 		m_btnRight.userTag = 2;		
 		m_btnRight.Clicked    += OnButtonClicked;
@@ -378,8 +378,7 @@ public class UIGame : GLUIPopup
 	private void OnPlayEndCommand_Completed(object sender, EventArgs e)
 	{
 		FTPlayEndCommand xCommand 		= (FTPlayEndCommand)sender;
-		Response xResponse 				= xCommand.response;
-		FTPlayEndResponse xPlayEndData 	= xResponse as FTPlayEndResponse;
+		FTPlayEndResponse xPlayEndData 	= xCommand.response as FTPlayEndResponse;
 		// The results screen opens only when the server reports exactly "true". Any other response
 		// leaves the player on this screen.
 		if (xPlayEndData.strSuccess == "true")
@@ -534,7 +533,7 @@ public class UIGame : GLUIPopup
 		{ 			// 광고가 돌아가고 있고, 처음으로 죽었을 경우에 한정에서만
 			MainApp.instance.Game.bGamePause = true;
 			m_layerContinue.visible = true;
-			m_strAddResult = string.Empty;
+			m_strAdResult = string.Empty;
 			m_layerSpecialButton.visible = false;
 
 			m_n64AdViewTickTime = MainApp.instance.GamePlayer.GetTickTime();			
@@ -588,7 +587,7 @@ public class UIGame : GLUIPopup
 		{
 			for(int i = 0; i < listEffect.Count; i++)
 			{
-				if( listEffect[i].nType == 1 )
+				if( listEffect[i].nType == (int)Contants.eEffectType.World )
 				{
 					// Effects of type 1 are offset by this popup's position. Other types use their
 					// spec coordinates as given.
@@ -760,7 +759,7 @@ public class UIGame : GLUIPopup
 	
 	private void OnSetADResult(UnityEngine.Advertisements.ShowResult e)
 	{
-		m_strAddResult = e.ToString();
+		m_strAdResult = e.ToString();
 	}
 
 	public void OnApplicationPause(bool pauseStatus)
@@ -811,7 +810,7 @@ public class UIGame : GLUIPopup
 		if( MainApp.instance.Game.GetFPS() == 0 ) return;
 
 		/** 광고 보기에 의한 Revive 시작 */
-		if( m_strAddResult != string.Empty && m_strAddResult == "Finished" )
+		if( m_strAdResult != string.Empty && m_strAdResult == "Finished" )
 		{ // 애드 보기 완료
 			// Setting the revive count to 1 stops ContinueGame from offering a second ad revive.
 			MainApp.instance.GamePlayer.tHero.nReviveCount = 1;
@@ -824,7 +823,7 @@ public class UIGame : GLUIPopup
 			// ---------------------------------------
 			
 			m_layerContinue.visible = false;
-			m_strAddResult	= string.Empty;
+			m_strAdResult	= string.Empty;
 			m_xExitLayer.visible	= false;
 			
 			m_bstartFlag		= true;
@@ -895,7 +894,7 @@ public class UIGame : GLUIPopup
 			// 공격 블록 체크 - DELAY 검사
 			if( m_btnLeft.touchEnabled == false  && MainApp.instance.GamePlayer.tHero.bAttackAbleFlag == false 
 			   && MainApp.instance.GamePlayer.GetTickTime() >= MainApp.instance.GamePlayer.tHero.n64AttackAbleTime 
-			   && MainApp.instance.GamePlayer.LayerHero[MainApp.instance.GamePlayer.tHero.nHeroSelectLayer].GetGeroState() != 4)
+			   && MainApp.instance.GamePlayer.LayerHero[MainApp.instance.GamePlayer.tHero.nHeroSelectLayer].GetGeroState() != (int)Contants.eHeroAnimationState.SKILL)
 			{
 				MainApp.instance.GamePlayer.tHero.bAttackAbleFlag = true;
 				MainApp.instance.GamePlayer.RunIdleAnimation();
@@ -978,7 +977,7 @@ public class UIGame : GLUIPopup
 					{						
 						// Moving type 2 spawns to the right of its default X and type 1 to the
 						// left, at ground height 262 plus the regen height.
-						xMonter.layerMonster.SetPosition(xMonter.layerMonster.SetDefaultPositionX() + fAddX, 262f + xMonter.nRegenHeight );
+						xMonter.layerMonster.SetPosition(xMonter.layerMonster.GetDefaultPositionX() + fAddX, 262f + xMonter.nRegenHeight );
 
 						// Pattern type 7 appears immediately instead of waiting for its normal
 						// entry.
@@ -990,7 +989,7 @@ public class UIGame : GLUIPopup
 					}
 					else if( xMonter.GetMovingType() == 1 )
 					{
-						xMonter.layerMonster.SetPosition(xMonter.layerMonster.SetDefaultPositionX() - fAddX, 262f + xMonter.nRegenHeight );
+						xMonter.layerMonster.SetPosition(xMonter.layerMonster.GetDefaultPositionX() - fAddX, 262f + xMonter.nRegenHeight );
 						
 						if( xMonter.specMonster.nMonsterPattenType == 7 )
 						{	// 말하는 타입은 바로 발현되도록
@@ -1027,7 +1026,7 @@ public class UIGame : GLUIPopup
 			// 몬스터가 공격영역에 왔는지 체크
 			// 70 Hz using
 			// 1 : 노멀공격 2 : 스킬 공격
-			if(MainApp.instance.Game.slistMonster.Count > 0 &&  MainApp.instance.Game.slistMonster.Count > 0)
+			if(MainApp.instance.Game.slistMonster.Count > 0)
 			{
 				for(int i = 0; i < MainApp.instance.Game.slistMonster.Count; i++)
 				{
@@ -1069,8 +1068,8 @@ public class UIGame : GLUIPopup
 					long n64Gap			= ( MainApp.instance.GamePlayer.tHero.GetSkillCoolTime() - MainApp.instance.GamePlayer.GetTickTime() ) / 10000000;
 					// The mask rises from 0 to 192 units as the cooldown runs out. With nMax 10
 					// and 4 units left, (10-4)*19.2 = 115.2, so the mask sits at y 212.2.
-					float positionMax	= (nMax - n64Gap) * (192f / nMax);
-					MainApp.instance.xMaskLayer.transform.position = new Vector3(962f, 97.0f + positionMax , -1f);	// 버튼 사이즈 자동변경
+					float fMaskOffsetY	= (nMax - n64Gap) * (192f / nMax);
+					MainApp.instance.xMaskLayer.transform.position = new Vector3(962f, 97.0f + fMaskOffsetY , -1f);	// 버튼 사이즈 자동변경
 				}
 			}
 		}

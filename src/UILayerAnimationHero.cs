@@ -178,17 +178,17 @@ public class UILayerAnimationHero : GLUILayer
 
 	void Update() {
 		// 到着まで移動
-		if (m_nHeroState == 6) {
+		if (m_nHeroState == (int)Contants.eHeroAnimationState.APPEAR) {
 			if (position.x > MainApp.instance.Game.fStandardPositionX) {
 				SetPosition(position.x-10,MainApp.instance.Game.fStandardPositionY);
 			} else {
 				SetPosition(MainApp.instance.Game.fStandardPositionX,MainApp.instance.Game.fStandardPositionY);
-				((parent as UIGame)).AppearEnd();
+				(parent as UIGame).AppearEnd();
 			}
-		} else if (m_nHeroState == 4) {
+		} else if (m_nHeroState == (int)Contants.eHeroAnimationState.SKILL) {
 			// エフェクト生成
 			if(m_aniSpecial.currentFrameIndex == 1) {
-				((parent as UIGame)).SpecialOn();
+				(parent as UIGame).SpecialOn();
 			}
 		}
 	}
@@ -352,7 +352,7 @@ public class UILayerAnimationHero : GLUILayer
 		// this call.
 		OnRunAnimation ();
 
-		((parent as UIGame)).OnHeroAttackProcess (nAttackIndex);
+		(parent as UIGame).OnHeroAttackProcess (nAttackIndex);
 
 		m_labelTempComboLabel.text = string.Format ("{0} MOTION", m_nHeroCombo);
 	}
@@ -360,9 +360,9 @@ public class UILayerAnimationHero : GLUILayer
 	// ミス実行
 	public void RunMissAnimation() {
 		// ATTACK is set first so that OnRunAnimation replays the current combo attack, and the
-		// passed state of 8 is then stored in place of ATTACK.
+		// passed MISS state is then stored in place of ATTACK.
 		m_nHeroState = (int)Contants.eHeroAnimationState.ATTACK;
-		OnRunAnimation (8);
+		OnRunAnimation ((int)Contants.eHeroAnimationState.MISS);
 	}
 
 	// IDLE実行
@@ -389,13 +389,13 @@ public class UILayerAnimationHero : GLUILayer
 		m_nHeroState = (int)Contants.eHeroAnimationState.SKILL_END;
 		// The game screen is notified right away, while the closing clip is still playing.
 		OnRunAnimation ();
-		((parent as UIGame)).OnSpecialEnd ();
+		(parent as UIGame).OnSpecialEnd ();
 	}
 
 	// 死亡実行
 	public void RunDieAnimation() {
 		// モンスターアクション止める
-		((parent as UIGame)).StopGame ();
+		(parent as UIGame).StopGame ();
 		m_nHeroState = (int)Contants.eHeroAnimationState.DIE;
 		OnRunAnimation ();
 	}
@@ -574,11 +574,11 @@ public class UILayerAnimationHero : GLUILayer
 	public void OnDeathFinished(object sender, System.EventArgs e) {
 		// Death hides the whole layer before the game screen continues.
 		visible = false;
-		((parent as UIGame)).ContinueGame ();
+		(parent as UIGame).ContinueGame ();
 	}
 		
 	// 表示フラグ取得
-	public int GetMonsterFlag() {
+	public int GetHeroFlag() {
 		return m_nHeroState;
 	}
 

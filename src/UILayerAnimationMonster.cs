@@ -7,9 +7,9 @@ using UnityEngine;
 /// </summary>
 public class UILayerAnimationMonster : GLUILayer
 {
-    private GLSpriteAnimation    m_animationMove2;
-    private GLSpriteAnimate        m_aniMove2;
-    private GLUISprite            m_sprAnimateTarget2;
+    private GLSpriteAnimation    m_animationMove;
+    private GLSpriteAnimate        m_aniMove;
+    private GLUISprite            m_sprMoveAnimateTarget;
     
     private GLSpriteAnimation    m_animationAttack;
     private GLSpriteAnimate        m_aniAttack;
@@ -103,20 +103,20 @@ public class UILayerAnimationMonster : GLUILayer
         m_bMoveFlag = false;
         
         // 기준면
-        if(m_sprAnimateTarget2 == null)
+        if(m_sprMoveAnimateTarget == null)
         {
-            m_sprAnimateTarget2   = GLUISprite.Create();
-            m_sprAnimateTarget2.SetAnchor(0.5f,0f);
-            m_sprAnimateTarget2.SetPosition(contentSize.x/2, 0);
-            AddChild(m_sprAnimateTarget2);
+            m_sprMoveAnimateTarget   = GLUISprite.Create();
+            m_sprMoveAnimateTarget.SetAnchor(0.5f,0f);
+            m_sprMoveAnimateTarget.SetPosition(contentSize.x/2, 0);
+            AddChild(m_sprMoveAnimateTarget);
         }
         
-        if(m_animationMove2 == null)
+        if(m_animationMove == null)
         {
-            m_animationMove2 = new GLSpriteAnimation();
+            m_animationMove = new GLSpriteAnimation();
             // A loop count of 0 repeats the animation; the death and knock-back sets below use 1
             // so they play once.
-            m_animationMove2.loopCount = 0;
+            m_animationMove.loopCount = 0;
         }
 
         // 기준면
@@ -213,26 +213,26 @@ public class UILayerAnimationMonster : GLUILayer
     /// starts nMonsterPattenValue[0] further in; for example, a value of 300 gives 300 on the left
     /// and 1620 on the right.
     /// </summary>
-    public float SetDefaultPositionX()
+    public float GetDefaultPositionX()
     {
-        float  verValue = 0f;
+        float  fPositionX = 0f;
         if(m_nMovingType == 1) //왼쪽이면
         {
-            verValue = 0f;
+            fPositionX = 0f;
             if(m_specMonster.nMonsterPattenType == 7)
             {
-                verValue += m_specMonster.nMonsterPattenValue[0];
+                fPositionX += m_specMonster.nMonsterPattenValue[0];
             }
         }
         else
         {
-            verValue = 1920f;
+            fPositionX = 1920f;
             if(m_specMonster.nMonsterPattenType == 7)
             {
-                verValue -= m_specMonster.nMonsterPattenValue[0];
+                fPositionX -= m_specMonster.nMonsterPattenValue[0];
             }
         }
-        return verValue;
+        return fPositionX;
     }
 
     public void OnAppearMonster()
@@ -291,7 +291,7 @@ public class UILayerAnimationMonster : GLUILayer
                             }
                             else
                             {
-                                if(!m_aniMove2.running)
+                                if(!m_aniMove.running)
                                 {
                                     m_nMonsterActFlag = 1;
                                     OnRunAnimation();
@@ -322,7 +322,7 @@ public class UILayerAnimationMonster : GLUILayer
                             }
                             else
                             {
-                                if(!m_aniMove2.running)
+                                if(!m_aniMove.running)
                                 {
                                     m_nMonsterActFlag = 1;
                                     OnRunAnimation();
@@ -692,7 +692,7 @@ public class UILayerAnimationMonster : GLUILayer
     /// </summary>
     public void SetAnimationScale(float fX, float fY)
     {
-        m_sprAnimateTarget2.SetScale(fX, fY);
+        m_sprMoveAnimateTarget.SetScale(fX, fY);
         m_sprAttackAnimateTarget.SetScale(fX, fY);
         m_sprDeathAnimateTarget.SetScale(fX, fY);
         m_sprKnockBackAnimateTarget.SetScale(fX, fY);
@@ -712,7 +712,7 @@ public class UILayerAnimationMonster : GLUILayer
         m_nScore = nScore;
 
         // nMonsterScale is a percentage: 150 scales by 1.5.
-        SetAnimationScale((float) specMonster.nMonsterScale / 100.0f, (float) specMonster.nMonsterScale / 100.0f);
+        SetAnimationScale(specMonster.nMonsterScale / 100.0f, specMonster.nMonsterScale / 100.0f);
         m_nOldMovingType = nMovingType;
 
         if(nMovingType == 2)
@@ -727,7 +727,7 @@ public class UILayerAnimationMonster : GLUILayer
             // assumed to face left by default.
             m_sprDeathAnimateTarget.transform.Rotate(new Vector3(0, 180f, 0));
             m_sprAttackAnimateTarget.transform.Rotate(new Vector3(0, 180f, 0));
-            m_sprAnimateTarget2.transform.Rotate(new Vector3(0, 180f, 0));
+            m_sprMoveAnimateTarget.transform.Rotate(new Vector3(0, 180f, 0));
             m_sprKnockBackAnimateTarget.transform.Rotate(new Vector3(0, 180f, 0));
             m_sprIdleAnimateTarget.transform.Rotate(new Vector3(0, 180f, 0));
             m_sprSkillAnimateTarget.transform.Rotate(new Vector3(0, 180f, 0));
@@ -752,12 +752,12 @@ public class UILayerAnimationMonster : GLUILayer
         {
             for(int i = 0 ; i < specMonster.nMonsterImageWalkCount;i++)
             {
-                m_animationMove2.AddFrame(new GLSpriteFrame(Singleton<TK2DSCManager>.Instance.GetData(string.Format("SC{0}", specMonster.strMonsterSpriteCollection)),
+                m_animationMove.AddFrame(new GLSpriteFrame(Singleton<TK2DSCManager>.Instance.GetData(string.Format("SC{0}", specMonster.strMonsterSpriteCollection)),
                     
                                                            string.Format("{0}_{1}",specMonster.strMonsterImageWalk,  (i+1))));
             }
-            m_aniMove2 = GLSpriteAnimate.Create(m_sprAnimateTarget2, m_animationMove2);
-            m_animationMove2.fps = specMonster.nMonsterImageWalkFps;
+            m_aniMove = GLSpriteAnimate.Create(m_sprMoveAnimateTarget, m_animationMove);
+            m_animationMove.fps = specMonster.nMonsterImageWalkFps;
         }
 
         if(specMonster.nMonsterImageAttack1Count > 0)
@@ -858,10 +858,10 @@ public class UILayerAnimationMonster : GLUILayer
             m_aniIdle.Stop();
         }
 
-        m_sprAnimateTarget2.visible = false;
-        if(m_aniMove2.running)
+        m_sprMoveAnimateTarget.visible = false;
+        if(m_aniMove.running)
         {
-            m_aniMove2.Stop();
+            m_aniMove.Stop();
         }
 
         m_sprAttackAnimateTarget.visible = false;
@@ -891,9 +891,9 @@ public class UILayerAnimationMonster : GLUILayer
         }
         if(m_nMonsterActFlag == 1 || m_nMonsterActFlag == 11 || m_nMonsterActFlag == 13 || m_nMonsterActFlag == 30)
         {
-            RunAction(m_aniMove2);
+            RunAction(m_aniMove);
             
-            m_sprAnimateTarget2.visible = true;
+            m_sprMoveAnimateTarget.visible = true;
         }
         else if(m_nMonsterActFlag == 2)
         {
@@ -951,10 +951,9 @@ public class UILayerAnimationMonster : GLUILayer
             for(int i = 0 ; i < specList.Count;i++)
             {
                 // 고정된 위치에 준비된 FX
-                if(specList[i].nType == 1) //최초 설정값에 따라
+                if(specList[i].nType == (int)Contants.eEffectType.World) //최초 설정값에 따라
                 {
                     Vector2 sePostion;
-                    sePostion = new Vector2();
                     if(m_nMovingType == 1)
                     {
                         sePostion = new Vector2( this.position.x -((specList[i].nX *(float) m_specMonster.nMonsterScale) / 100.0f), 
@@ -1020,7 +1019,7 @@ public class UILayerAnimationMonster : GLUILayer
             // 반대 방향으로 간다
             m_sprDeathAnimateTarget.transform.Rotate(new Vector3(0, 180f, 0));
             m_sprAttackAnimateTarget.transform.Rotate(new Vector3(0, 180f, 0));
-            m_sprAnimateTarget2.transform.Rotate(new Vector3(0, 180f, 0));
+            m_sprMoveAnimateTarget.transform.Rotate(new Vector3(0, 180f, 0));
             m_sprKnockBackAnimateTarget.transform.Rotate(new Vector3(0, 180f, 0));
         }
 
@@ -1073,7 +1072,7 @@ public class UILayerAnimationMonster : GLUILayer
     /// </summary>
     public bool OnbeAttacked()
     {
-        bool  verValue = false;
+        bool  bDead = false;
 
         if(m_specMonster.nMonsterHp > 0)
         {
@@ -1082,7 +1081,7 @@ public class UILayerAnimationMonster : GLUILayer
             m_labelMosnterHP.text = m_specMonster.nMonsterHp.ToString();
             if(m_specMonster.nMonsterHp <= 0)
             {
-                verValue = true;
+                bDead = true;
                 m_labelMosnterHP.text = string.Empty;
             }
             else
@@ -1101,10 +1100,10 @@ public class UILayerAnimationMonster : GLUILayer
                 {
                     // An attack in progress is cancelled back to walking, so a hit interrupts the
                     // monster's swing.
-                    RunAction(m_aniMove2);
+                    RunAction(m_aniMove);
                     m_aniAttack.Stop();
                     m_sprAttackAnimateTarget.visible = false;
-                    m_sprAnimateTarget2.visible = true;
+                    m_sprMoveAnimateTarget.visible = true;
                     m_bMoveFlag = true;
                     m_nMonsterActFlag = 1;
                 }
@@ -1115,7 +1114,7 @@ public class UILayerAnimationMonster : GLUILayer
             return true;
         }
 
-        return verValue;
+        return bDead;
     }
 
     public int GetMonsterFlag()
@@ -1125,12 +1124,12 @@ public class UILayerAnimationMonster : GLUILayer
 
     public void MoveAniRun()
     {
-        if(m_aniMove2 == null)
+        if(m_aniMove == null)
         {
-            m_aniMove2 = GLSpriteAnimate.Create(m_sprAnimateTarget2, m_animationMove2);
+            m_aniMove = GLSpriteAnimate.Create(m_sprMoveAnimateTarget, m_animationMove);
         }
         
-        RunAction(m_aniMove2);
+        RunAction(m_aniMove);
         
         m_bMoveFlag = true;
         m_nMonsterActFlag = 1;
@@ -1153,7 +1152,7 @@ public class UILayerAnimationMonster : GLUILayer
             // 반대 방향으로 간다
             m_sprDeathAnimateTarget.transform.Rotate(new Vector3(0, 180f, 0));
             m_sprAttackAnimateTarget.transform.Rotate(new Vector3(0, 180f, 0));
-            m_sprAnimateTarget2.transform.Rotate(new Vector3(0, 180f, 0));
+            m_sprMoveAnimateTarget.transform.Rotate(new Vector3(0, 180f, 0));
         }
     }
 
