@@ -161,7 +161,7 @@ public class DGGame
 		STRUCT_Monster xMonster = new STRUCT_Monster();
 		int nListKey = ++m_nListKey;
 		xMonster.SetRegenHeight(m_xCurrentWave.specMonsterWave.nMonsterRegenHeight);
-		xMonster.InitMonster(nMonsterID, m_xCurrentWave.specMonsterWave.nWaveDirection, m_xCurrentWave.specMonsterWave.nFlayValue,
+		xMonster.InitMonster(nMonsterID, m_xCurrentWave.specMonsterWave.nWaveDirection, m_xCurrentWave.specMonsterWave.nFlyValue,
 		                     nListKey, m_xCurrentWave.specMonsterWave.nWaveScore);
 		slistMonster.Add(nListKey, xMonster);
 		return xMonster;

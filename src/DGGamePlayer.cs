@@ -450,8 +450,7 @@ public class DGGamePlayer : GLMonoBehaviour
             return;
         }
 
-        int nLocalTime = 0;
-        nLocalTime = (int)(System.DateTime.Now - new System.DateTime(1970, 1, 1, 0, 0, 0)).TotalSeconds;
+        int nLocalTime = (int)(System.DateTime.Now - new System.DateTime(1970, 1, 1, 0, 0, 0)).TotalSeconds;
 
         m_nServerTimeGap = nServerTime - nLocalTime;
     }
@@ -463,8 +462,7 @@ public class DGGamePlayer : GLMonoBehaviour
     public DateTime GetGameTime()
     {
         long nCreateTicks = (new DateTime(1970, 1, 1)).Ticks + GetTimeSecond() * 10000000L;        // 틱 계산(1970.1.1 부터 서버 시간(초단위) 더하여)
-        DateTime xDate = new DateTime(nCreateTicks);                                                                    // 1970.1.1 (1.8*10^^^18) + 초단위 틱계산(*10^7)
-        return xDate;
+        return new DateTime(nCreateTicks);                                                                              // 1970.1.1 (1.8*10^^^18) + 초단위 틱계산(*10^7)
     }
     // ====================================================================================
     /// <summary>
@@ -472,8 +470,7 @@ public class DGGamePlayer : GLMonoBehaviour
     /// </summary>
     public int GetTimeSecond()
     {
-        int nLocalTime = 0;
-        nLocalTime = (int)(System.DateTime.Now - new System.DateTime(1970, 1, 1, 0, 0, 0)).TotalSeconds;
+        int nLocalTime = (int)(System.DateTime.Now - new System.DateTime(1970, 1, 1, 0, 0, 0)).TotalSeconds;
 
         return nLocalTime + m_nServerTimeGap;
     }
@@ -484,8 +481,6 @@ public class DGGamePlayer : GLMonoBehaviour
     /// </summary>
     public long GetTickTime()
     {
-        long nTime = System.DateTime.Now.Ticks;
-
-        return nTime;
+        return System.DateTime.Now.Ticks;
     }
 }

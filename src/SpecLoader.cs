@@ -13,15 +13,14 @@ public class SpecLoader : Singleton<SpecLoader>
 	/// </summary>
 	public int Spec_LoadAll()
 	{
-		int Reuslt = 0;
-		Reuslt = SpecLoad_Monster("Database/dgfight_monster");
-		Reuslt |= SpecLoad_MonsterWave("Database/dgfight_monsterwave");
-		Reuslt |= SpecLoad_Hero("Database/dgfight_hero");
-		Reuslt |= SpecLoad_Effect("Database/dgfight_effect");
-		Reuslt |= SpecLoad_Achievement("Database/dgfight_achievement");
-		Reuslt |= SpecLoad_Text("Database/dgfight_text");
+		int nResult = SpecLoad_Monster("Database/dgfight_monster");
+		nResult |= SpecLoad_MonsterWave("Database/dgfight_monsterwave");
+		nResult |= SpecLoad_Hero("Database/dgfight_hero");
+		nResult |= SpecLoad_Effect("Database/dgfight_effect");
+		nResult |= SpecLoad_Achievement("Database/dgfight_achievement");
+		nResult |= SpecLoad_Text("Database/dgfight_text");
 		
-		return Reuslt;
+		return nResult;
 	}
 	#region -- Private Method --
 	
@@ -333,7 +332,7 @@ public class SpecLoader : Singleton<SpecLoader>
 				
 				string strWaveTime = apDatas[5];
 				
-				string strFlayValue = apDatas[7];
+				string strFlyValue = apDatas[7];
 				string strWaveScore = apDatas[8];
 				
 				
@@ -346,7 +345,7 @@ public class SpecLoader : Singleton<SpecLoader>
 				xSpec.nWaveDirection = int.Parse(strDirection);
 				xSpec.nWaveTime = int.Parse(strWaveTime);
 				xSpec.nMonsterRegenHeight = int.Parse(strMonsterRegenHeight);
-				xSpec.nFlayValue = int.Parse(strFlayValue);
+				xSpec.nFlyValue = int.Parse(strFlyValue);
 				xSpec.nWaveScore = int.Parse(strWaveScore);
 				
 				// Combined key: set + stage*100 + order*10000. Set 3, stage 2, order 5 gives 3 +
@@ -418,23 +417,23 @@ public class SpecLoader : Singleton<SpecLoader>
 				
 				
 				string strMonsterID = apDatas[0];
-				string strActorType = apDatas[1];
+				string strActorState = apDatas[1];
 				string strType = apDatas[2];
 				string strX = apDatas[3];
 				string strY = apDatas[4];
-				string strString = apDatas[5];
+				string strPrefabName = apDatas[5];
 				
 				
 				Spec_Effect xSpec = new Spec_Effect();
 				xSpec.InitData();
 				
 				xSpec.nMonsterID = int.Parse(strMonsterID);
-				xSpec.nActorState = int.Parse(strActorType);
+				xSpec.nActorState = int.Parse(strActorState);
 				xSpec.nType = int.Parse(strType);
 				xSpec.nX = int.Parse(strX);
 				xSpec.nY = int.Parse(strY);
 				// The prefab name is the sixth field, so it cannot contain a comma.
-				xSpec.strPrefabName = strString;
+				xSpec.strPrefabName = strPrefabName;
 				
 
 				Singleton<SpecManager>.Instance.AddSpec_Effect(xSpec);

@@ -112,13 +112,13 @@ public class SpecManager : Singleton<SpecManager> {
         
     }
 
-    public List<Spec_Effect> Get_Monster_Effect_List(int nMonsterID, int nActorType)
+    public List<Spec_Effect> Get_Monster_Effect_List(int nMonsterID, int nActorState)
     {
         List<Spec_Effect> vList = new List<Spec_Effect>();
 
         for (int i = 0; i < m_listEffect.Count; i++ )
         {
-            if ((m_listEffect[i].nMonsterID == nMonsterID) && (m_listEffect[i].nActorState == nActorType))
+            if ((m_listEffect[i].nMonsterID == nMonsterID) && (m_listEffect[i].nActorState == nActorState))
             {
                 vList.Add(m_listEffect[i]);
             }
@@ -255,17 +255,17 @@ public class SpecManager : Singleton<SpecManager> {
     /// </summary>
     public int GetMaxMonsterWaveSet()
     {
-        int nCount = 0;
+        int nMaxWaveSet = 0;
 
         for (int i = 0; i < m_slistMonsterWave.Count; i++)
         {
-            if (m_slistMonsterWave.Values[i].nWaveSet >= nCount)
+            if (m_slistMonsterWave.Values[i].nWaveSet >= nMaxWaveSet)
             {
-                nCount = m_slistMonsterWave.Values[i].nWaveSet;
+                nMaxWaveSet = m_slistMonsterWave.Values[i].nWaveSet;
             }
         }
 
-        return nCount;
+        return nMaxWaveSet;
     }
 
     #endregion

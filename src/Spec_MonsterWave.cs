@@ -12,7 +12,7 @@ public class Spec_MonsterWave
     public int nWaveDirection;        //몬스터 진입 방향
     public int nWaveTime;          //몬스터 출현 시간
     public int nMonsterRegenHeight;   //몬스터 리젠 지점 좌표값(Y)
-    public int nFlayValue;            //몬스터 속박 조건
+    public int nFlyValue;            //몬스터 속박 조건
     public int nWaveScore;            //몬스터별 점수     
 
     public Spec_MonsterWave()
@@ -33,7 +33,7 @@ public class Spec_MonsterWave
         nWaveDirection = 0;
         nWaveTime = 0;
         nMonsterRegenHeight = 0;
-        nFlayValue = 0;
+        nFlyValue = 0;
         nWaveScore = 0;
 
     }

@@ -39,8 +39,7 @@ public class STRUCT_PLAYDATA
 
         for (int i = 0; i < strNPCIDArr.Length; i++)
         {
-            int nNPCID = 0;
-            nNPCID = int.Parse(strNPCIDArr[i]);
+            int nNPCID = int.Parse(strNPCIDArr[i]);
 
             // ID 0 is skipped, so it never enters the kill table or the kill count.
             if(nNPCID != 0)
@@ -422,8 +421,8 @@ public class STRUCT_Monster
         m_nHP = specMonster.nMonsterHp;
         // Hit size and attack range are scaled by nMonsterScale as a percentage; size 40 at scale
         // 150 gives 60, truncated toward zero.
-        m_nHitSize = (int)((float)specMonster.nMonsterHitSize * ((float)specMonster.nMonsterScale / 100.0f));
-        m_nAttackRange = (int)((float)specMonster.nMonsterAttackrange * ((float)specMonster.nMonsterScale / 100.0f));
+        m_nHitSize = (int)(specMonster.nMonsterHitSize * (specMonster.nMonsterScale / 100.0f));
+        m_nAttackRange = (int)(specMonster.nMonsterAttackrange * (specMonster.nMonsterScale / 100.0f));
         m_nSpeed = specMonster.nMonsterMoveSpeed;
         m_nKnockBackRange = specMonster.nMonsterKnockback;
         // Pattern types 11 and 6 take the start height and fly value from the spec, overriding the
@@ -451,7 +450,6 @@ public class STRUCT_Monster
     {
         // Returns the list index when the monster dies and -1 otherwise, so the caller can tell
         // which slot was removed.
-        int nReturnValue = nListIndex;
         m_nHP = m_nHP - 1;
         // Each hit removes exactly 1 HP; the death branch fires only on reaching exactly 0, so a
         // monster already at or below 0 is never removed here.
@@ -465,7 +463,7 @@ public class STRUCT_Monster
             // The monster is removed from the game's list right here; callers iterating that list
             // must account for the shifted indices.
             MainApp.instance.Game.slistMonster.RemoveAt(nListIndex);
-            return nReturnValue;
+            return nListIndex;
         }
         layerMonster.BeHitMonster(m_nHP , m_nKnockBackRange, specMonster.nMonsterKnockbackRes);
         if (specMonster.nMonsterGrade == 2)
@@ -520,8 +518,8 @@ public class STRUCT_MonsterWave
         specMonsterWave = new Spec_MonsterWave();
     }
 
-    public void InitMonsterWave(Spec_MonsterWave specMonster)
+    public void InitMonsterWave(Spec_MonsterWave specWave)
     {
-        specMonsterWave = specMonster;
+        specMonsterWave = specWave;
     }
 }
