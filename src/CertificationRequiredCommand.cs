@@ -34,9 +34,7 @@ public abstract class CertificationRequiredCommand : Command
 	#region Methods
 	protected override string MakeRequestXml()
 	{
-		string sRequestXml = string.Empty;
-		
-		return sRequestXml;
+		return string.Empty;
 	}
 	#endregion
 }

@@ -121,8 +121,7 @@ public abstract class Command
 
 	protected virtual string MakeRequestXml()
 	{
-		string sRequestXml = string.Empty;
-		return sRequestXml;
+		return string.Empty;
 	}
 
 	protected virtual void OnRequestCompleted(object sender, EventArgs e)
@@ -135,7 +134,7 @@ public abstract class Command
 			return;
 		}
 
-		PHResponse phResponse = (PHResponse)(phRequest.response as GLHttpResponse);
+		PHResponse phResponse = (PHResponse)phRequest.response;
 		if (phResponse.statusCode != System.Net.HttpStatusCode.OK)
 		{
 			Complete(kResult_Error, null, new System.Exception(phResponse.statusDescription));

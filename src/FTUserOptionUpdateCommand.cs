@@ -23,17 +23,17 @@ public class FTUserOptionUpdateCommand : CertificationRequiredCommand
 		string sSession = MainApp.instance.GamePlayer.tUserData.strSessionID;
 		int nUserUID = MainApp.instance.GamePlayer.tUserData.nUserUID;
 
-		int nSoundFlag = 0;
-		int nMuteFlag = 0;
-		if(Singleton<ConfigManager>.Instance.bSoundFlag[0]) nSoundFlag = 1;
-		if(Singleton<ConfigManager>.Instance.bSoundFlag[1]) nMuteFlag = 1;
+		int nBgmOption = 0;
+		int nSoundOption = 0;
+		if(Singleton<ConfigManager>.Instance.bSoundFlag[0]) nBgmOption = 1;
+		if(Singleton<ConfigManager>.Instance.bSoundFlag[1]) nSoundOption = 1;
 
 		string sXML = base.MakeRequestXml();
 
 		sXML  = "ft_user/option_update/" + sSession
 			+ "/" + nUserUID
-			+ "/" + nSoundFlag
-			+ "/" + nMuteFlag
+			+ "/" + nBgmOption
+			+ "/" + nSoundOption
 			;
 
 		DGDEFINE.LOG(m_sCommand);

@@ -12,7 +12,7 @@ public class UIContinue : GLUIPopup
 	public const int kContentHeight = 1080;
 	
 	private GLUIButton m_btnHome;
-	private GLUIButton m_btnContinue;
+	private GLUIButton m_btnRestart;
 	
 	private GLUILabel m_labelScore;
 	private GLUILabel m_labelBest;
@@ -56,42 +56,42 @@ public class UIContinue : GLUIPopup
 		panel.SetScale (800.0f/panel.contentSize.x, 636.0f/panel.contentSize.y);
 		AddChild (panel);
 		
-		GLUISprite panel2 = GLUISprite.Create ();
-		panel2.SetSpriteFrame(TK2DSCManager.Instance.GetData ("SCBaner"), "sprit_continue_light");
-		panel2.SetAnchor(0.5f, 0.5f);
-		panel2.SetPosition (800.0f - 30.0f, 900.0f- 340.0f);
+		GLUISprite sprContinueLight = GLUISprite.Create ();
+		sprContinueLight.SetSpriteFrame(TK2DSCManager.Instance.GetData ("SCBaner"), "sprit_continue_light");
+		sprContinueLight.SetAnchor(0.5f, 0.5f);
+		sprContinueLight.SetPosition (800.0f - 30.0f, 900.0f- 340.0f);
 		// Same rule as the panel: the light ends up 770x560 regardless of the frame size.
-		panel2.SetScale (770.0f/panel2.contentSize.x, 560.0f/panel2.contentSize.y);
-		AddChild (panel2);
+		sprContinueLight.SetScale (770.0f/sprContinueLight.contentSize.x, 560.0f/sprContinueLight.contentSize.y);
+		AddChild (sprContinueLight);
 		
-		GLUILabel lableFirst = GLUILabel.Create ();
-		lableFirst.SetAnchor (0.5f, 0.5f);
+		GLUILabel labelScoreTitle = GLUILabel.Create ();
+		labelScoreTitle.SetAnchor (0.5f, 0.5f);
 		// Header x positions 520, 960 and 1400 match the value labels below, so each header sits
 		// over its own number.
-		lableFirst.SetPosition (520.0f, 900.0f-210.0f);
-		lableFirst.font = DGUTIL.CommonFont("LithosPro_Black");
-		lableFirst.fontSize = 30;
-		lableFirst.text = "SCORE";
-		lableFirst.color = DGUTIL.ToColor("E3081D");
-		AddChild(lableFirst);
+		labelScoreTitle.SetPosition (520.0f, 900.0f-210.0f);
+		labelScoreTitle.font = DGUTIL.CommonFont("LithosPro_Black");
+		labelScoreTitle.fontSize = 30;
+		labelScoreTitle.text = "SCORE";
+		labelScoreTitle.color = DGUTIL.ToColor("E3081D");
+		AddChild(labelScoreTitle);
 		
-		GLUILabel lableSecond = GLUILabel.Create ();
-		lableSecond.SetAnchor (0.5f, 0.5f);
-		lableSecond.SetPosition (960.0f, 900.0f-210.0f);
-		lableSecond.font = DGUTIL.CommonFont("LithosPro_Black");
-		lableSecond.fontSize = 30;
-		lableSecond.text = "BEST";
-		lableSecond.color = DGUTIL.ToColor("E3081D");
-		AddChild(lableSecond);
+		GLUILabel labelBestTitle = GLUILabel.Create ();
+		labelBestTitle.SetAnchor (0.5f, 0.5f);
+		labelBestTitle.SetPosition (960.0f, 900.0f-210.0f);
+		labelBestTitle.font = DGUTIL.CommonFont("LithosPro_Black");
+		labelBestTitle.fontSize = 30;
+		labelBestTitle.text = "BEST";
+		labelBestTitle.color = DGUTIL.ToColor("E3081D");
+		AddChild(labelBestTitle);
 		
-		GLUILabel lableThird = GLUILabel.Create ();
-		lableThird.SetAnchor (0.5f, 0.5f);
-		lableThird.SetPosition (1400.0f, 900.0f-210.0f);
-		lableThird.font = DGUTIL.CommonFont("LithosPro_Black");
-		lableThird.fontSize = 30;
-		lableThird.text = "RANK";
-		lableThird.color = DGUTIL.ToColor("E3081D");
-		AddChild(lableThird);
+		GLUILabel labelRankTitle = GLUILabel.Create ();
+		labelRankTitle.SetAnchor (0.5f, 0.5f);
+		labelRankTitle.SetPosition (1400.0f, 900.0f-210.0f);
+		labelRankTitle.font = DGUTIL.CommonFont("LithosPro_Black");
+		labelRankTitle.fontSize = 30;
+		labelRankTitle.text = "RANK";
+		labelRankTitle.color = DGUTIL.ToColor("E3081D");
+		AddChild(labelRankTitle);
 		
 		
 		m_labelScore = GLUILabel.Create();
@@ -127,9 +127,9 @@ public class UIContinue : GLUIPopup
 		if(m_btnHome == null)
 		{
 			m_btnHome = GLUIButton.Create();
-			m_btnHome.SetRegularSpriteFrame (0, TK2DSCManager.Instance.GetData ("SCCommon"), "button_common_green_normal");
-			m_btnHome.SetRegularSpriteFrame (1, TK2DSCManager.Instance.GetData ("SCCommon"), "button_common_green_press");
-			m_btnHome.SetRegularSpriteFrame (2, TK2DSCManager.Instance.GetData ("SCCommon"), "button_common_green_disable");
+			m_btnHome.SetRegularSpriteFrame (GLUIButton.kState_Normal, TK2DSCManager.Instance.GetData ("SCCommon"), "button_common_green_normal");
+			m_btnHome.SetRegularSpriteFrame (GLUIButton.kState_Pressed, TK2DSCManager.Instance.GetData ("SCCommon"), "button_common_green_press");
+			m_btnHome.SetRegularSpriteFrame (GLUIButton.kState_Disabled, TK2DSCManager.Instance.GetData ("SCCommon"), "button_common_green_disable");
 			m_btnHome.SetPosition (800.0f - 186.0f, 1080.0f-760.0f);
 			// Both buttons are sized to 310x130 from their sprite size, like the panels. Their
 			// frames must be set first so that contentSize is known.
@@ -140,16 +140,16 @@ public class UIContinue : GLUIPopup
 			AddChild(m_btnHome);
 		}
 		
-		if(m_btnContinue == null)
+		if(m_btnRestart == null)
 		{
-			m_btnContinue = GLUIButton.Create();
-			m_btnContinue.SetRegularSpriteFrame (0, TK2DSCManager.Instance.GetData ("SCCommon"), "button_common_green_normal");
-			m_btnContinue.SetRegularSpriteFrame (1, TK2DSCManager.Instance.GetData ("SCCommon"), "button_common_green_press");
-			m_btnContinue.SetRegularSpriteFrame (2, TK2DSCManager.Instance.GetData ("SCCommon"), "button_common_green_disable");
-			m_btnContinue.SetPosition (800.0f + 174.0f, 1080.0f-740.0f);
-			m_btnContinue.SetScale (310.0f/m_btnContinue.contentSize.x, 130.0f/m_btnContinue.contentSize.y);
-			m_btnContinue.Clicked += OnRightButton_Clicked;
-			AddChild(m_btnContinue);
+			m_btnRestart = GLUIButton.Create();
+			m_btnRestart.SetRegularSpriteFrame (GLUIButton.kState_Normal, TK2DSCManager.Instance.GetData ("SCCommon"), "button_common_green_normal");
+			m_btnRestart.SetRegularSpriteFrame (GLUIButton.kState_Pressed, TK2DSCManager.Instance.GetData ("SCCommon"), "button_common_green_press");
+			m_btnRestart.SetRegularSpriteFrame (GLUIButton.kState_Disabled, TK2DSCManager.Instance.GetData ("SCCommon"), "button_common_green_disable");
+			m_btnRestart.SetPosition (800.0f + 174.0f, 1080.0f-740.0f);
+			m_btnRestart.SetScale (310.0f/m_btnRestart.contentSize.x, 130.0f/m_btnRestart.contentSize.y);
+			m_btnRestart.Clicked += OnRightButton_Clicked;
+			AddChild(m_btnRestart);
 		}
 		
 		if(m_labelLeft == null)

@@ -26,7 +26,7 @@ public class UIDataLoading : GLUIPopup
 	private int m_nLoadingPercent;
 	private int m_nLoadingState;
 	
-	private GLUIGaugeBar m_xHPGague;
+	private GLUIGaugeBar m_xLoadingGauge;
 	
 	protected override void OnAwake ()
 	{
@@ -67,18 +67,18 @@ public class UIDataLoading : GLUIPopup
 		
 		// The bar is 600 wide and placed at x = 960 - 300 with a bottom-left anchor, so it is
 		// centred on the 1920-wide screen.
-		m_xHPGague = GLUIGaugeBar.Create (new Vector2 (600, 60), new Color (205.0f/255.0f, 59.0f/255.0f, 47.0f/255.0f, 255.0f/255.0f), true);
+		m_xLoadingGauge = GLUIGaugeBar.Create (new Vector2 (600, 60), new Color (205.0f/255.0f, 59.0f/255.0f, 47.0f/255.0f, 255.0f/255.0f), true);
 		
-		m_xHPGague.SetPosition (960 - 300, 200);
-		m_xHPGague.SetAnchor (0.0f, 0.0f);
-		m_xHPGague.label.isOutline = true;
-		m_xHPGague.label.outlineColor = Color.black;
-		m_xHPGague.label.fontSize = 40;
-		m_xHPGague.label.color = new Color (255.0f/255.0f, 255.0f/255.0f, 255.0f/255.0f);
-		m_xHPGague.label.text = "0 / 100";
-		m_xHPGague.SetRate (0, 100);
+		m_xLoadingGauge.SetPosition (960 - 300, 200);
+		m_xLoadingGauge.SetAnchor (0.0f, 0.0f);
+		m_xLoadingGauge.label.isOutline = true;
+		m_xLoadingGauge.label.outlineColor = Color.black;
+		m_xLoadingGauge.label.fontSize = 40;
+		m_xLoadingGauge.label.color = new Color (255.0f/255.0f, 255.0f/255.0f, 255.0f/255.0f);
+		m_xLoadingGauge.label.text = "0 / 100";
+		m_xLoadingGauge.SetRate (0, 100);
 		
-		AddChild (m_xHPGague);
+		AddChild (m_xLoadingGauge);
 		
 		AudioManager.instance.PlayBgm("music_lobby_1");
 	}
@@ -91,32 +91,32 @@ public class UIDataLoading : GLUIPopup
 		// the last percent.
 		switch(nLoadingState)
 		{
-		case -1:
+		case LOADINGSTATE_FAILED:
 			break;
-		case 0:
+		case LOADINGSTATE_REGISTERGCM:
 			m_nLoadingPercent = 0;
 			break;
-		case 1:
+		case LOADINGSTATE_REGISTERGCM_SEND:
 			m_nLoadingPercent = 20;
 			break;
-		case 3:
+		case LOADINGSTATE_KILLDATA:
 			m_nLoadingPercent = 40;
 			break;
-		case 4:
+		case LOADINGSTATE_KILLDATA_SEND:
 			m_nLoadingPercent = 60;
 			break;
-		case 2:
+		case LOADINGSTATE_CREATEUI:
 			m_nLoadingPercent = 80;
 			break;
-		case 100:
+		case LOADINGSTATE_END:
 			m_nLoadingPercent = 100;
 			break;
 		}
 		
 		m_nLoadingState = nLoadingState;
 		
-		m_xHPGague.SetRate (m_nLoadingPercent, 100);
-		m_xHPGague.label.text = string.Format("{0} / 100", m_nLoadingPercent);
+		m_xLoadingGauge.SetRate (m_nLoadingPercent, 100);
+		m_xLoadingGauge.label.text = string.Format("{0} / 100", m_nLoadingPercent);
 	}
 	
 	public void Update()
@@ -156,9 +156,9 @@ public class UIDataLoading : GLUIPopup
 		
 		// The gauge and its text are redrawn every frame from m_nLoadingPercent, even when the
 		// state has not changed.
-		m_xHPGague.SetRate (m_nLoadingPercent, 100);
+		m_xLoadingGauge.SetRate (m_nLoadingPercent, 100);
 		
-		m_xHPGague.label.text = string.Format("{0} / 100", m_nLoadingPercent);
+		m_xLoadingGauge.label.text = string.Format("{0} / 100", m_nLoadingPercent);
 	}
 	
 	public void OnGUI()
@@ -171,8 +171,7 @@ public class UIDataLoading : GLUIPopup
 		// The sender is expected to be the push ID command. Its response is compared against the
 		// string "true", not a bool.
 		FTUserPushIDSetCommand xSender = (FTUserPushIDSetCommand)sender;
-		Response xResponse = xSender.response;
-		FTUserPushIDSetResponse xRecvData = xResponse as FTUserPushIDSetResponse;
+		FTUserPushIDSetResponse xRecvData = xSender.response as FTUserPushIDSetResponse;
 		
 		if(xRecvData.strSuccess == "true")
 		{
@@ -189,8 +188,7 @@ public class UIDataLoading : GLUIPopup
 	void OnUserKillDataListCommand_Completed (object sender, System.EventArgs e)
 	{
 		FTUserKillDataListCommand xSender = (FTUserKillDataListCommand)sender;
-		Response xResponse = xSender.response;
-		FTUserKillDataListResponse xRecvData = xResponse as FTUserKillDataListResponse;
+		FTUserKillDataListResponse xRecvData = xSender.response as FTUserKillDataListResponse;
 		
 		if(xRecvData.strSuccess == "true")
 		{

@@ -12,7 +12,7 @@ public class UILayerBossWarning : GLUILayer
 	private GLUISprite	m_sprWarning;
 	private GLUISprite	m_sprBG;
 	public	int		m_nCount;
-	private bool	m_bStarFlag;
+	private bool	m_bStartFlag;
 	//-------------------------------------------------
 	// 초기화
 	protected override void OnAwake()
@@ -21,7 +21,7 @@ public class UILayerBossWarning : GLUILayer
 		// Zero content size; the children are placed in absolute screen units (a 1920 by 1080
 		// background, warning at 960, 600).
 		SetContentSize(0f,0f);
-		m_bStarFlag = false;
+		m_bStartFlag = false;
 
 		m_sprBG = GLUISprite.Create();
 		m_sprBG.SetSpriteFrame( Singleton<TK2DSCManager>.Instance.GetData("SCInplay"), "BG_red");
@@ -41,7 +41,7 @@ public class UILayerBossWarning : GLUILayer
 
 	public void Update()
 	{
-		if(m_bStarFlag)
+		if(m_bStartFlag)
 		{
 			// Opacity rises 0.02 per frame, so each fade-in takes about 50 frames.
 			m_sprWarning.nodeOpacity+=0.02f;
@@ -62,7 +62,7 @@ public class UILayerBossWarning : GLUILayer
 
 	public void ResetWarning()
 	{
-		m_bStarFlag = false;
+		m_bStartFlag = false;
 		m_sprWarning.visible = false;
 		m_sprBG.visible = false;
 	}
@@ -72,7 +72,7 @@ public class UILayerBossWarning : GLUILayer
 	/// </summary>
 	public void StartWarning()
 	{
-		m_bStarFlag = true;
+		m_bStartFlag = true;
 		m_sprWarning.visible = true;
 		m_sprBG.visible = true;
 	}

@@ -49,9 +49,9 @@ public class UILayerCommonConfirm : GLUILayer
 		if(m_btnLeftButton == null)
 		{
 		    m_btnLeftButton = GLUIButton.Create();
-		    m_btnLeftButton.SetRegularSpriteFrame(0, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_normal");
-		    m_btnLeftButton.SetRegularSpriteFrame(1, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_press");
-		    m_btnLeftButton.SetRegularSpriteFrame(2, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_disable");
+		    m_btnLeftButton.SetRegularSpriteFrame(GLUIButton.kState_Normal, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_normal");
+		    m_btnLeftButton.SetRegularSpriteFrame(GLUIButton.kState_Pressed, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_press");
+		    m_btnLeftButton.SetRegularSpriteFrame(GLUIButton.kState_Disabled, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_disable");
 		    m_btnLeftButton.SetPosition(40f, 40f);
 		    // Buttons are sized by scale so they are 310 by 130 units regardless of the button
 		    // art's size.
@@ -62,9 +62,9 @@ public class UILayerCommonConfirm : GLUILayer
 		if(m_btnRightButton == null)
 		{
 		    m_btnRightButton = GLUIButton.Create();
-		    m_btnRightButton.SetRegularSpriteFrame(0, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_normal");
-		    m_btnRightButton.SetRegularSpriteFrame(1, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_press");
-		    m_btnRightButton.SetRegularSpriteFrame(2, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_disable");
+		    m_btnRightButton.SetRegularSpriteFrame(GLUIButton.kState_Normal, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_normal");
+		    m_btnRightButton.SetRegularSpriteFrame(GLUIButton.kState_Pressed, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_press");
+		    m_btnRightButton.SetRegularSpriteFrame(GLUIButton.kState_Disabled, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_disable");
 			m_btnRightButton.SetPosition(370f, 40f);
 		    m_btnRightButton.SetScale(310f / m_btnRightButton.contentSize.x, 130f / m_btnRightButton.contentSize.y);
 		    AddChild(m_btnRightButton);
@@ -73,9 +73,9 @@ public class UILayerCommonConfirm : GLUILayer
 		if(m_btnCenterButton == null)
 		{
 		    m_btnCenterButton = GLUIButton.Create();
-		    m_btnCenterButton.SetRegularSpriteFrame(0, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_normal");
-		    m_btnCenterButton.SetRegularSpriteFrame(1, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_press");
-		    m_btnCenterButton.SetRegularSpriteFrame(2, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_disable");
+		    m_btnCenterButton.SetRegularSpriteFrame(GLUIButton.kState_Normal, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_normal");
+		    m_btnCenterButton.SetRegularSpriteFrame(GLUIButton.kState_Pressed, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_press");
+		    m_btnCenterButton.SetRegularSpriteFrame(GLUIButton.kState_Disabled, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_disable");
 			m_btnCenterButton.SetPosition(contentSize.x/2f, 40f);
 			m_btnCenterButton.SetAnchor(0.5f, 0f);
 		    m_btnCenterButton.visible = false;

@@ -59,9 +59,9 @@ public class UILayerContinue : GLUILayer
 		if(m_btnLeftButton == null)
 		{
 		    m_btnLeftButton = GLUIButton.Create();
-		    m_btnLeftButton.SetRegularSpriteFrame(0, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_normal");
-		    m_btnLeftButton.SetRegularSpriteFrame(1, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_press");
-		    m_btnLeftButton.SetRegularSpriteFrame(2, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_disable");
+		    m_btnLeftButton.SetRegularSpriteFrame(GLUIButton.kState_Normal, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_normal");
+		    m_btnLeftButton.SetRegularSpriteFrame(GLUIButton.kState_Pressed, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_press");
+		    m_btnLeftButton.SetRegularSpriteFrame(GLUIButton.kState_Disabled, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_disable");
 		    m_btnLeftButton.SetPosition(54.0f, 60.0f);
 		    m_btnLeftButton.SetScale(310f / m_btnLeftButton.contentSize.x, 160f / m_btnLeftButton.contentSize.y);
 		    AddChild(m_btnLeftButton);	
@@ -70,9 +70,9 @@ public class UILayerContinue : GLUILayer
 		if(m_btnRightButton == null)
 		{
 		    m_btnRightButton = GLUIButton.Create();
-		    m_btnRightButton.SetRegularSpriteFrame(0, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_normal");
-		    m_btnRightButton.SetRegularSpriteFrame(1, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_press");
-		    m_btnRightButton.SetRegularSpriteFrame(2, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_disable");
+		    m_btnRightButton.SetRegularSpriteFrame(GLUIButton.kState_Normal, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_normal");
+		    m_btnRightButton.SetRegularSpriteFrame(GLUIButton.kState_Pressed, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_press");
+		    m_btnRightButton.SetRegularSpriteFrame(GLUIButton.kState_Disabled, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_disable");
 			m_btnRightButton.SetPosition(386.0f, 60f);
 		    // Right button is 360 wide, wider than the 310-wide left button; labels at 210 and 566
 		    // sit at each button's centre (54 + 155, 386 + 180).

@@ -33,9 +33,9 @@ public class UILayerSpecialButton : GLUILayer
 		if(m_btnSpecial == null)
 		{
 			m_btnSpecial = GLUIButton.Create();
-			m_btnSpecial.SetRegularSpriteFrame (0, TK2DSCManager.Instance.GetData ("SCInplay"), "button_inplay_skill_active");
-			m_btnSpecial.SetRegularSpriteFrame (1, TK2DSCManager.Instance.GetData ("SCInplay"), "button_inplay_skill_active_press");
-			m_btnSpecial.SetRegularSpriteFrame (2, TK2DSCManager.Instance.GetData ("SCInplay"), "button_inplay_skill_disable");
+			m_btnSpecial.SetRegularSpriteFrame (GLUIButton.kState_Normal, TK2DSCManager.Instance.GetData ("SCInplay"), "button_inplay_skill_active");
+			m_btnSpecial.SetRegularSpriteFrame (GLUIButton.kState_Pressed, TK2DSCManager.Instance.GetData ("SCInplay"), "button_inplay_skill_active_press");
+			m_btnSpecial.SetRegularSpriteFrame (GLUIButton.kState_Disabled, TK2DSCManager.Instance.GetData ("SCInplay"), "button_inplay_skill_disable");
 			m_btnSpecial.SetPosition (400, 100);
 			m_btnSpecial.SetScale (2, 2);
 			m_btnSpecial.SetAnchor (0.5f, 0.5f);

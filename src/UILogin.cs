@@ -60,8 +60,8 @@ public class UILogin : GLUIPopup
 		AddChild(m_labelMessage);
 
 		m_btnSignIn = GLUIButton.Create();
-		m_btnSignIn.SetRegularSpriteFrame(0, TK2DSCManager.Instance.GetData("SCDGCommon"), SCDGCommon.Red_signin_Long_hover_44dp);
-		m_btnSignIn.SetRegularSpriteFrame(1, TK2DSCManager.Instance.GetData("SCDGCommon"), SCDGCommon.Red_signin_Long_press_44dp);
+		m_btnSignIn.SetRegularSpriteFrame(GLUIButton.kState_Normal, TK2DSCManager.Instance.GetData("SCDGCommon"), SCDGCommon.Red_signin_Long_hover_44dp);
+		m_btnSignIn.SetRegularSpriteFrame(GLUIButton.kState_Pressed, TK2DSCManager.Instance.GetData("SCDGCommon"), SCDGCommon.Red_signin_Long_press_44dp);
 		m_btnSignIn.SetAnchor(0.5f, 0.5f);
 		m_btnSignIn.SetPosition(960, 360);
 		m_btnSignIn.Clicked += OnSignInButton_Clicked;

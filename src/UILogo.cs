@@ -28,15 +28,15 @@ public class UILogo : GLUIPopup
         this.SetAnchor(0.5f, 0.5f);
         this.position = GLScreen.virtualSize * 0.5f;
 
-        GLUISprite GLUISprite_Background = GLUISprite.Create();
-        GLUISprite_Background.SetSpriteFrame(Singleton<TK2DSCManager>.Instance.GetData("SCBackground"), "BG_inplay_type1_BG");
-        AddChild(GLUISprite_Background);
+        GLUISprite sprBackground = GLUISprite.Create();
+        sprBackground.SetSpriteFrame(Singleton<TK2DSCManager>.Instance.GetData("SCBackground"), "BG_inplay_type1_BG");
+        AddChild(sprBackground);
 
         // Children draw in the order they are added, so the ground goes on after the background to
         // sit over it.
-        GLUISprite GLUISprite_Ground = GLUISprite.Create();
-        GLUISprite_Ground.SetSpriteFrame(Singleton<TK2DSCManager>.Instance.GetData("SCBackground"), "BG_inplay_type1_ground");
-        AddChild(GLUISprite_Ground);
+        GLUISprite sprGround = GLUISprite.Create();
+        sprGround.SetSpriteFrame(Singleton<TK2DSCManager>.Instance.GetData("SCBackground"), "BG_inplay_type1_ground");
+        AddChild(sprGround);
 
     }
 

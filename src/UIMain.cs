@@ -71,13 +71,13 @@ public class UIMain : GLUIPopup
         // it: 920 - 100 = 820.
         m_fBannerSize = 100f;
 
-        GLUISprite GLUISprite_Background = GLUISprite.Create();
-        GLUISprite_Background.SetSpriteFrame(Singleton<TK2DSCManager>.Instance.GetData("SCBackground"), "BG_inplay_type1_BG");
-        AddChild(GLUISprite_Background);
+        GLUISprite sprBackground = GLUISprite.Create();
+        sprBackground.SetSpriteFrame(Singleton<TK2DSCManager>.Instance.GetData("SCBackground"), "BG_inplay_type1_BG");
+        AddChild(sprBackground);
 
-        GLUISprite GLUISprite_Ground = GLUISprite.Create();
-        GLUISprite_Ground.SetSpriteFrame(Singleton<TK2DSCManager>.Instance.GetData("SCBackground"), "BG_inplay_type1_ground");
-        AddChild(GLUISprite_Ground);
+        GLUISprite sprGround = GLUISprite.Create();
+        sprGround.SetSpriteFrame(Singleton<TK2DSCManager>.Instance.GetData("SCBackground"), "BG_inplay_type1_ground");
+        AddChild(sprGround);
 
         if (m_sprMainTitle == null)
         {
@@ -110,8 +110,8 @@ public class UIMain : GLUIPopup
         if (m_btnBestScore == null)
         {
             m_btnBestScore = GLUIButton.Create();
-            m_btnBestScore.SetRegularSpriteFrame(0, Singleton<TK2DSCManager>.Instance.GetData("SCMain"), "butten_main_scorebar");
-            m_btnBestScore.SetRegularSpriteFrame(1, Singleton<TK2DSCManager>.Instance.GetData("SCMain"), "board_main_scorebar_press");
+            m_btnBestScore.SetRegularSpriteFrame(GLUIButton.kState_Normal, Singleton<TK2DSCManager>.Instance.GetData("SCMain"), "butten_main_scorebar");
+            m_btnBestScore.SetRegularSpriteFrame(GLUIButton.kState_Pressed, Singleton<TK2DSCManager>.Instance.GetData("SCMain"), "board_main_scorebar_press");
             m_btnBestScore.SetPosition(fRecordX, fRecordY);
             m_btnBestScore.Clicked += OnBestScoreButton_Clicked;
             AddChild(m_btnBestScore);
@@ -171,8 +171,8 @@ public class UIMain : GLUIPopup
         if (m_btnRanking == null)
         {
             m_btnRanking = GLUIButton.Create();
-            m_btnRanking.SetRegularSpriteFrame(0, Singleton<TK2DSCManager>.Instance.GetData("SCMain"), "butten_main_scorebar");
-            m_btnRanking.SetRegularSpriteFrame(1, Singleton<TK2DSCManager>.Instance.GetData("SCMain"), "board_main_scorebar_press");
+            m_btnRanking.SetRegularSpriteFrame(GLUIButton.kState_Normal, Singleton<TK2DSCManager>.Instance.GetData("SCMain"), "butten_main_scorebar");
+            m_btnRanking.SetRegularSpriteFrame(GLUIButton.kState_Pressed, Singleton<TK2DSCManager>.Instance.GetData("SCMain"), "board_main_scorebar_press");
             m_btnRanking.SetPosition(fRankingX, fRankingY);
             m_btnRanking.Clicked += OnRankingButton_Clicked;
             AddChild(m_btnRanking);
@@ -227,10 +227,10 @@ public class UIMain : GLUIPopup
         if (m_btnStart == null)
         {
             m_btnStart = GLUIButton.Create();
-            m_btnStart.SetRegularSpriteFrame(0, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_normal");
-            m_btnStart.SetRegularSpriteFrame(1, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_press");
+            m_btnStart.SetRegularSpriteFrame(GLUIButton.kState_Normal, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_normal");
+            m_btnStart.SetRegularSpriteFrame(GLUIButton.kState_Pressed, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_press");
             // Frame index 2 is the disabled state. Only the start button defines one.
-            m_btnStart.SetRegularSpriteFrame(2, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_disable");
+            m_btnStart.SetRegularSpriteFrame(GLUIButton.kState_Disabled, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), "button_common_green_disable");
             m_btnStart.Clicked += OnStartButton_Clicked;
             m_btnStart.SetPosition(fStartX, fStartY);
             AddChild(m_btnStart);
@@ -253,8 +253,8 @@ public class UIMain : GLUIPopup
         if (m_btnNotice == null)
         {
             m_btnNotice = GLUIButton.Create();
-            m_btnNotice.SetRegularSpriteFrame(0, Singleton<TK2DSCManager>.Instance.GetData("SCMain"), "button_main_notice_normal");
-            m_btnNotice.SetRegularSpriteFrame(1, Singleton<TK2DSCManager>.Instance.GetData("SCMain"), "button_main_notice_press");
+            m_btnNotice.SetRegularSpriteFrame(GLUIButton.kState_Normal, Singleton<TK2DSCManager>.Instance.GetData("SCMain"), "button_main_notice_normal");
+            m_btnNotice.SetRegularSpriteFrame(GLUIButton.kState_Pressed, Singleton<TK2DSCManager>.Instance.GetData("SCMain"), "button_main_notice_press");
             m_btnNotice.SetPosition(58f, 920f - m_fBannerSize);
             m_btnNotice.Clicked += OnForumClicked;
             AddChild(m_btnNotice);
@@ -263,8 +263,8 @@ public class UIMain : GLUIPopup
         if (m_btnSetting == null)
         {
             m_btnSetting = GLUIButton.Create();
-            m_btnSetting.SetRegularSpriteFrame(0, Singleton<TK2DSCManager>.Instance.GetData("SCMain"), "button_main_seting_normal");
-            m_btnSetting.SetRegularSpriteFrame(1, Singleton<TK2DSCManager>.Instance.GetData("SCMain"), "button_main_seting_press");
+            m_btnSetting.SetRegularSpriteFrame(GLUIButton.kState_Normal, Singleton<TK2DSCManager>.Instance.GetData("SCMain"), "button_main_seting_normal");
+            m_btnSetting.SetRegularSpriteFrame(GLUIButton.kState_Pressed, Singleton<TK2DSCManager>.Instance.GetData("SCMain"), "button_main_seting_press");
             m_btnSetting.Clicked += OnSettingButtonClicked;
             // 1758 mirrors the notice button's x of 58 toward the right edge of the 1920-wide
             // content.
@@ -334,10 +334,9 @@ public class UIMain : GLUIPopup
     private void OnOptionUpdateCompleted(object sender, EventArgs e)
     {
         FTUserOptionUpdateCommand tFTUserOptionUpdateCommand = (FTUserOptionUpdateCommand)sender;
-        Response retResponse = tFTUserOptionUpdateCommand.response;
         // "as" yields null if the response is some other type, and the next line then dereferences
         // it without a check.
-        FTUserOptionUpdateResponse tFTUserOptionUpdateResponse = retResponse as FTUserOptionUpdateResponse;
+        FTUserOptionUpdateResponse tFTUserOptionUpdateResponse = tFTUserOptionUpdateCommand.response as FTUserOptionUpdateResponse;
 
         // The server reports success as the string "true". Any other value is ignored without a
         // message.

@@ -120,9 +120,9 @@ public class UIResult : GLUIPopup
 		// layer, or a second Clicked handler.
 		if (m_btnLeftButton == null) {
 			m_btnLeftButton = GLUIButton.Create();
-			m_btnLeftButton.SetRegularSpriteFrame(0, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_green_normal);
-			m_btnLeftButton.SetRegularSpriteFrame(1, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_green_press);
-			m_btnLeftButton.SetRegularSpriteFrame(2, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_green_disable);
+			m_btnLeftButton.SetRegularSpriteFrame(GLUIButton.kState_Normal, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_green_normal);
+			m_btnLeftButton.SetRegularSpriteFrame(GLUIButton.kState_Pressed, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_green_press);
+			m_btnLeftButton.SetRegularSpriteFrame(GLUIButton.kState_Disabled, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_green_disable);
 			m_btnLeftButton.SetPosition(636, 340);
 			m_btnLeftButton.SetScale(310f / m_btnLeftButton.contentSize.x, 130f / m_btnLeftButton.contentSize.y);
 			m_btnLeftButton.Clicked += OnLeftButton_Clicked;
@@ -131,9 +131,9 @@ public class UIResult : GLUIPopup
 
 		if (m_btnRightButton == null) {
 			m_btnRightButton = GLUIButton.Create();
-			m_btnRightButton.SetRegularSpriteFrame(0, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_green_normal);
-			m_btnRightButton.SetRegularSpriteFrame(1, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_green_press);
-			m_btnRightButton.SetRegularSpriteFrame(2, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_green_disable);
+			m_btnRightButton.SetRegularSpriteFrame(GLUIButton.kState_Normal, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_green_normal);
+			m_btnRightButton.SetRegularSpriteFrame(GLUIButton.kState_Pressed, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_green_press);
+			m_btnRightButton.SetRegularSpriteFrame(GLUIButton.kState_Disabled, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_green_disable);
 			m_btnRightButton.SetPosition(1284-310, 340);
 			m_btnRightButton.SetScale(310f / m_btnRightButton.contentSize.x, 130f / m_btnRightButton.contentSize.y);
 			m_btnRightButton.Clicked += OnRightButton_Clicked;
@@ -229,8 +229,7 @@ public class UIResult : GLUIPopup
 	{
 		// The sender is the command that finished, so its response can be read from it.
 		FTReviewCommand tCommand = (FTReviewCommand)sender;
-		Response tResponse = tCommand.response;
-		FTReviewResponse response = tResponse as FTReviewResponse;
+		FTReviewResponse response = tCommand.response as FTReviewResponse;
 		// Success is compared as the string "true", not parsed as a boolean.
 		if (response.strSuccess == "true") {
 			DGDEFINE.LOG(" OPTION SAVE OK ");

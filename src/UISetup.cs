@@ -46,7 +46,7 @@ public class UISetup : GLUIPopup
 		AddChild(sprite);
 
 		GLUIButton button = GLUIButton.Create();
-		button.SetRegularSpriteFrame(0, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_close);
+		button.SetRegularSpriteFrame(GLUIButton.kState_Normal, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_close);
 		button.SetPosition(1040, 530);
 		button.Clicked += OnCloseButton_Clicked;
 		AddChild(button);
@@ -72,9 +72,9 @@ public class UISetup : GLUIPopup
 
 		if (m_btnMusicOn == null) {
 			m_btnMusicOn = GLUIButton.Create();
-			m_btnMusicOn.SetRegularSpriteFrame(0, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_gray_normal);
-			m_btnMusicOn.SetRegularSpriteFrame(1, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_gray_press);
-			m_btnMusicOn.SetRegularSpriteFrame(2, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_green_normal);
+			m_btnMusicOn.SetRegularSpriteFrame(GLUIButton.kState_Normal, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_gray_normal);
+			m_btnMusicOn.SetRegularSpriteFrame(GLUIButton.kState_Pressed, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_gray_press);
+			m_btnMusicOn.SetRegularSpriteFrame(GLUIButton.kState_Disabled, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_green_normal);
 			m_btnMusicOn.SetPosition(605, 340);
 			m_btnMusicOn.SetScale(190f / m_btnMusicOn.contentSize.x, 80f / m_btnMusicOn.contentSize.y);
 			// All four toggle buttons start disabled; InitButton decides which of each pair can be
@@ -102,9 +102,9 @@ public class UISetup : GLUIPopup
 
 		if (m_btnMusicOff == null) {
 			m_btnMusicOff = GLUIButton.Create();
-			m_btnMusicOff.SetRegularSpriteFrame(0, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_gray_normal);
-			m_btnMusicOff.SetRegularSpriteFrame(1, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_gray_press);
-			m_btnMusicOff.SetRegularSpriteFrame(2, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_green_normal);
+			m_btnMusicOff.SetRegularSpriteFrame(GLUIButton.kState_Normal, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_gray_normal);
+			m_btnMusicOff.SetRegularSpriteFrame(GLUIButton.kState_Pressed, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_gray_press);
+			m_btnMusicOff.SetRegularSpriteFrame(GLUIButton.kState_Disabled, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_green_normal);
 			// Scale uses the music "on" button's size, which holds only because every toggle uses
 			// the same sprite frames.
 			m_btnMusicOff.SetScale(190f / m_btnMusicOn.contentSize.x, 80f / m_btnMusicOn.contentSize.y);
@@ -130,9 +130,9 @@ public class UISetup : GLUIPopup
 
 		if (m_btnSoundOff == null) {
 			m_btnSoundOff = GLUIButton.Create();
-			m_btnSoundOff.SetRegularSpriteFrame(0, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_gray_normal);
-			m_btnSoundOff.SetRegularSpriteFrame(1, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_gray_press);
-			m_btnSoundOff.SetRegularSpriteFrame(2, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_green_normal);
+			m_btnSoundOff.SetRegularSpriteFrame(GLUIButton.kState_Normal, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_gray_normal);
+			m_btnSoundOff.SetRegularSpriteFrame(GLUIButton.kState_Pressed, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_gray_press);
+			m_btnSoundOff.SetRegularSpriteFrame(GLUIButton.kState_Disabled, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_green_normal);
 			m_btnSoundOff.SetPosition(800, 435);
 			m_btnSoundOff.SetScale(190f / m_btnMusicOn.contentSize.x, 80f / m_btnMusicOn.contentSize.y);
 			m_btnSoundOff.touchEnabled = false;
@@ -156,9 +156,9 @@ public class UISetup : GLUIPopup
 
 		if (m_btnSoundOn == null) {
 			m_btnSoundOn = GLUIButton.Create();
-			m_btnSoundOn.SetRegularSpriteFrame(0, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_gray_normal);
-			m_btnSoundOn.SetRegularSpriteFrame(1, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_gray_press);
-			m_btnSoundOn.SetRegularSpriteFrame(2, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_green_normal);
+			m_btnSoundOn.SetRegularSpriteFrame(GLUIButton.kState_Normal, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_gray_normal);
+			m_btnSoundOn.SetRegularSpriteFrame(GLUIButton.kState_Pressed, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_gray_press);
+			m_btnSoundOn.SetRegularSpriteFrame(GLUIButton.kState_Disabled, Singleton<TK2DSCManager>.Instance.GetData("SCCommon"), SCCommon.button_common_green_normal);
 			m_btnSoundOn.SetPosition(605, 435);
 			m_btnSoundOn.SetScale(190f / m_btnMusicOn.contentSize.x, 80f / m_btnMusicOn.contentSize.y);
 			m_btnSoundOn.touchEnabled = false;
@@ -182,8 +182,8 @@ public class UISetup : GLUIPopup
 
 
 		button = GLUIButton.Create();
-		button.SetRegularSpriteFrame(0, Singleton<TK2DSCManager>.Instance.GetData("SCBaner"), SCBaner.button_seting_logout_normal);
-		button.SetRegularSpriteFrame(1, Singleton<TK2DSCManager>.Instance.GetData("SCBaner"), SCBaner.button_seting_logout_press);
+		button.SetRegularSpriteFrame(GLUIButton.kState_Normal, Singleton<TK2DSCManager>.Instance.GetData("SCBaner"), SCBaner.button_seting_logout_normal);
+		button.SetRegularSpriteFrame(GLUIButton.kState_Pressed, Singleton<TK2DSCManager>.Instance.GetData("SCBaner"), SCBaner.button_seting_logout_press);
 		button.SetPosition(485, 222);
 		button.Clicked += OnExitClicked;
 		button.SetScale(470f / button.contentSize.x, 90f / button.contentSize.y);
